@@ -297,7 +297,7 @@ public class TouchTiles : MonoBehaviour
                     if (hitData.transform.gameObject.GetComponent<Items_Display_InDungeon>().item.Code == "Money")
                     {
                         Audio.PlayOneShot(PickMoney);
-                        Items itemdata = hitData.transform.gameObject.GetComponent<Items_Display_InDungeon>().item;
+                        Item itemdata = hitData.transform.gameObject.GetComponent<Items_Display_InDungeon>().item;
                         if (FloorManager.instance.ShareGold_Boost())
                         {
                             FloorMana_Ref.Update_InLoopGold((int)((FloorMana_Ref.Share_InLoop_Gold() + 60 * FloorMana_Ref.Share_GoldCard_Boost()) * 1.2f));
@@ -388,17 +388,17 @@ public class TouchTiles : MonoBehaviour
                     else // NOT Invisible !
                     {
                         // Player will get hit for every damage dealing enemy that is alive and revealed in a 1 grid tile radius
-                        foreach (Transform Tile in Dungeon.transform)
+                        foreach (Transform DungeonTile in Dungeon.transform)
                         {
-                            if (Tile.CompareTag("Enemy"))
+                            if (DungeonTile.CompareTag("Enemy"))
                             {
-                                if (CheckifInrange(hitData.transform, Tile.transform))
+                                if (CheckifInrange(hitData.transform, DungeonTile.transform))
                                 {
-                                    if (EnemyIsRevealed(Tile))
+                                    if (EnemyIsRevealed(DungeonTile))
                                     {
-                                        if ((Tile.transform.gameObject.GetComponent<InitializeEnemy>().enemy.Damage - FloorMana_Ref.Active_Character().Armor) > 0)
+                                        if ((DungeonTile.transform.gameObject.GetComponent<InitializeEnemy>().enemy.Damage - FloorMana_Ref.Active_Character().Armor) > 0)
                                         {
-                                            FloorMana_Ref.Active_Character().Health -= (Tile.transform.gameObject.GetComponent<InitializeEnemy>().enemy.Damage - FloorMana_Ref.Active_Character().Armor);
+                                            FloorMana_Ref.Active_Character().Health -= (DungeonTile.transform.gameObject.GetComponent<InitializeEnemy>().enemy.Damage - FloorMana_Ref.Active_Character().Armor);
                                             StartCoroutine(ChangePlayerColor());
                                         }
                                     }

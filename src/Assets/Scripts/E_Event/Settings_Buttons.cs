@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Settings_Buttons : MonoBehaviour
+{
+    public GameObject Canvas_Ref;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Settings_Script : MonoBehaviour
+{
+    public GameObject Background_Img;
+}
