@@ -16,6 +16,7 @@ public static class Assets
     public static List<Artifact> Artifacts = new List<Artifact>();
     public static List<Rewards> Rewards = new List<Rewards>();
     public static List<Hard_Currency> Currencies = new List<Hard_Currency>();
+    public static UnityEngine.Audio.AudioMixer Mixer = new UnityEngine.Audio.AudioMixer();
     static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 
     /// <summary>Reads every asset anew, as a fresh launch of the app would.</summary>
@@ -26,6 +27,7 @@ public static class Assets
         Artifacts = Read<Artifact>("Artifacts.json");
         Rewards = Read<Rewards>("Rewards.json");
         Currencies = Read<Hard_Currency>("Currencies.json");
+        Mixer = new UnityEngine.Audio.AudioMixer { name = "Master" };
     }
 
     public static Character Character(string name) { return Characters.First(c => c.Name == name); }
@@ -40,7 +42,7 @@ public static class Assets
 
     static List<T> Read<T>(string file) where T : ScriptableObject, new()
     {
-        var path = Path.Combine(AppContext.BaseDirectory, "Data", file);
+        var path = Path.Combine(AppContext.BaseDirectory, "Assets", "Data", file);
         var list = new List<T>();
         if (!File.Exists(path)) return list;
         foreach (JsonObject entry in JsonNode.Parse(File.ReadAllText(path)).AsArray())
@@ -53,7 +55,7 @@ public static class Assets
                 field.SetValue(asset, Convert(value, field.FieldType));
             }
             foreach (var f in typeof(T).GetFields().Where(f => f.FieldType == typeof(Sprite) && f.GetValue(asset) == null))
-                f.SetValue(asset, Sprite(asset.name + "_" + f.Name));
+                f.SetValue(asset, Sprite(f.Name == "Image" ? asset.name : asset.name + "_" + f.Name));
             list.Add(asset);
         }
         return list;

@@ -11,6 +11,7 @@ public static partial class Scenes
     public static void Register()
     {
         SceneManager.RegisterBuilder("Title", Title);
+        SceneManager.RegisterBuilder("EloShop", EloShop);
     }
 
     /// <summary>What `look` adds for scenes with a world to show.</summary>
@@ -46,6 +47,46 @@ public static partial class Scenes
         button.gameObject.AddComponent<Image>();
         if (target != null) button.onClick.AddPersistentListener(target, method, args);
         return button;
+    }
+
+    public static Image Img(string name, Transform parent, string sprite = null)
+    {
+        var image = Obj<Image>(name, parent);
+        image.sprite = Assets.Sprite(sprite ?? name);
+        return image;
+    }
+
+    public static Slider SliderObj(string name, Transform parent, float min = 0, float max = 1)
+    {
+        var slider = Obj<Slider>(name, parent);
+        slider.minValue = min;
+        slider.maxValue = max;
+        return slider;
+    }
+
+    /// <summary>An input field as TextMeshPro lays it out: child 0 the text area with caret, placeholder and, at 2, the typed text.</summary>
+    public static TMP_InputField InputObj(string name, Transform parent)
+    {
+        var field = Obj<TMP_InputField>(name, parent);
+        var area = Obj("Text Area", field.transform);
+        Obj("Caret", area.transform);
+        Obj<TextMeshProUGUI>("Placeholder", area.transform).enabled = false;
+        field.textComponent = Obj<TextMeshProUGUI>("Text", area.transform);
+        field.textComponent.enabled = false;
+        return field;
+    }
+
+    /// <summary>Prefabs are kept under an inactive root, as assets the scene refers to.</summary>
+    static Transform Prefabs()
+    {
+        return Obj("Prefabs", null, false).transform;
+    }
+
+    static Sprite[] Sprites(string prefix, int count)
+    {
+        var sprites = new Sprite[count];
+        for (int i = 0; i < count; i++) sprites[i] = Assets.Sprite(prefix + (i + 1));
+        return sprites;
     }
 
     static void Title()

@@ -45,6 +45,17 @@ public static class Screen
         return Shown().Where(g => g.name == name).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
+    // What a button shows: the art set on it and the texts on it.
+    static string Describe(GameObject button)
+    {
+        var parts = new List<string>();
+        foreach (var image in button.GetComponentsInChildren<Image>())
+            if (image.enabled && image.sprite != null && image.sprite.name != image.gameObject.name) parts.Add(image.sprite.name);
+        foreach (var text in button.GetComponentsInChildren<TMP_Text>())
+            if (text.enabled && !string.IsNullOrWhiteSpace(text.text)) parts.Add(text.text);
+        return parts.Count == 0 ? "" : " (" + string.Join(", ", parts.Distinct()) + ")";
+    }
+
     public static string Look()
     {
         var sb = new StringBuilder();
@@ -67,7 +78,7 @@ public static class Screen
             for (int i = 0; i < buttons.Count; i++)
             {
                 var b = buttons[i];
-                sb.Append(" [" + (i + 1) + "] " + b.gameObject.name);
+                sb.Append(" [" + (i + 1) + "] " + b.gameObject.name + Describe(b.gameObject));
                 if (b is Toggle toggle) sb.Append(toggle.isOn ? " (on)" : " (off)");
             }
             sb.AppendLine();

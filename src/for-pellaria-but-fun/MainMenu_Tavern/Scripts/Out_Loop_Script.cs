@@ -460,13 +460,13 @@ public class Out_Loop_Script : MonoBehaviour
 
         //Armor
         if (FloorManager.instance.Active_Character().Name == "Adventurer") { SaveManager.Instance.CharacterDefLevel[0] = FloorManager.instance.Active_Character().ArmorLvl; }
-        else if (FloorManager.instance.Active_Character().Name == "GoldSeeker") { SaveManager.Instance.CharacterDefLevel[1] = FloorManager.instance.Active_Character().ArmorLvl; }
+        else if (FloorManager.instance.Active_Character().Name == "Gold Seeker") { SaveManager.Instance.CharacterDefLevel[1] = FloorManager.instance.Active_Character().ArmorLvl; }
         else if (FloorManager.instance.Active_Character().Name == "Queen") { SaveManager.Instance.CharacterDefLevel[2] = FloorManager.instance.Active_Character().ArmorLvl; }
         else if (FloorManager.instance.Active_Character().Name == "Jester") { SaveManager.Instance.CharacterDefLevel[3] = FloorManager.instance.Active_Character().ArmorLvl; }
 
         //Attack
         if (FloorManager.instance.Active_Character().Name == "Adventurer") { SaveManager.Instance.CharacterAtkLevel[0] = FloorManager.instance.Active_Character().AttackLvl; }
-        else if (FloorManager.instance.Active_Character().Name == "GoldSeeker") { SaveManager.Instance.CharacterAtkLevel[1] = FloorManager.instance.Active_Character().AttackLvl; }
+        else if (FloorManager.instance.Active_Character().Name == "Gold Seeker") { SaveManager.Instance.CharacterAtkLevel[1] = FloorManager.instance.Active_Character().AttackLvl; }
         else if (FloorManager.instance.Active_Character().Name == "Queen") { SaveManager.Instance.CharacterAtkLevel[2] = FloorManager.instance.Active_Character().AttackLvl; }
         else if (FloorManager.instance.Active_Character().Name == "Jester") { SaveManager.Instance.CharacterAtkLevel[3] = FloorManager.instance.Active_Character().AttackLvl; }
 
