@@ -1,10 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test plays on a save folder of its own.</summary>
+/// <summary>Each test plays on a save folder of its own, through the host as a player would.</summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "pellaria-test-" + Guid.NewGuid().ToString("N"));
@@ -15,6 +17,33 @@ public abstract class GameTest : IDisposable
     }
 
     protected string SaveFile { get { return File.ReadAllText(Path.Combine(SaveFolder, "data.lol")); } }
+    protected JsonObject Save { get { return JsonNode.Parse(SaveFile).AsObject(); } }
+
+    /// <summary>Launches the app and taps Start on the title.</summary>
+    protected static Game Launch()
+    {
+        var game = new Game("Title");
+        game.Do("tap Start");
+        game.Wait(0.2f);
+        return game;
+    }
+
+    /// <summary>Launches once to write the first save, changes it, and launches again.</summary>
+    protected Game LaunchWith(Action<JsonObject> change)
+    {
+        Launch();
+        var save = Save;
+        change(save);
+        File.WriteAllText(Path.Combine(SaveFolder, "data.lol"), save.ToJsonString());
+        return Launch();
+    }
+
+    /// <summary>The text after "NAME: " on the screen, or null.</summary>
+    protected static string Text(Game game, string name)
+    {
+        var line = game.Do("look").Split('\n').FirstOrDefault(l => l.StartsWith(name + ": "));
+        return line?.Substring(name.Length + 2);
+    }
 
     public void Dispose()
     {
