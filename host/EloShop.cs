@@ -12,9 +12,6 @@ public static partial class Scenes
         var prefabs = Prefabs();
         var canvas = Obj("Canvas");
         var itemDetails = ItemDetailsPrefab(prefabs);
-        // created first, so that its Start draws the kept items before FloorManager redraws them
-        var inventory = InventoryBar(canvas.transform, prefabs, itemDetails);
-
         var managerObj = Obj("FloorManager", canvas.transform);
         var manager = managerObj.AddComponent<FloorManager>();
         var characters = managerObj.AddComponent<Characters_Ref>();
@@ -25,6 +22,7 @@ public static partial class Scenes
         ItemsRef(managerObj);
         managerObj.AddComponent<AudioSource>();
         Obj<SaveManager>("SaveManager", canvas.transform);
+        var inventory = InventoryBar(canvas.transform, prefabs, itemDetails);
         inventory.Floor_Manager_Ref = manager;
         manager.Inventory_Visual = inventory.gameObject;
         manager.Canvas_Ref = canvas;
@@ -159,10 +157,11 @@ public static partial class Scenes
         map.Background_Prefab = backgroundObj;
 
         // The scene file holds the fifty dungeons the map's edit-mode tools laid out and named.
+        var state = Random.state;
         Random.InitState(50);
         map.Spawn_X_Amount(50);
         map.Test();
-        Random.InitState(System.Environment.TickCount);
+        Random.state = state;
         return menu;
     }
 

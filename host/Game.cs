@@ -21,8 +21,9 @@ public class Game
     double gameSeconds;
 
     /// <summary>Starts the game as a fresh launch of the app would: statics and data assets as built.</summary>
-    public Game(string scene = "Title", bool paced = false)
+    public Game(string scene = "Title", bool paced = false, int? seed = null)
     {
+        if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
         this.paced = paced;
         var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
         culture.DateTimeFormat.ShortDatePattern = "dd/MM/yyyy";

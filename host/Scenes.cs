@@ -1,5 +1,7 @@
 // Stand-in for Unity's scene files (not Unity's code): builds each scene's GameObjects in code, with
 // their names, tags, children in the order the scripts index them, components and wired fields.
+using System.Globalization;
+using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -12,11 +14,63 @@ public static partial class Scenes
     {
         SceneManager.RegisterBuilder("Title", Title);
         SceneManager.RegisterBuilder("EloShop", EloShop);
+        SceneManager.RegisterBuilder("Basic_Scene", BasicScene);
+        SceneManager.RegisterBuilder("Artifact_Selection_Scene", ArtifactScene);
+        SceneManager.RegisterBuilder("Boss_Battle", BossBattle);
+        SceneManager.RegisterBuilder("Victory Scene", VictoryScene);
     }
 
     /// <summary>What `look` adds for scenes with a world to show.</summary>
     public static void Describe(StringBuilder sb)
     {
+        var scene = SceneManager.GetActiveScene().name;
+        if (scene == "Basic_Scene") DescribeFloor(sb);
+        if (scene == "Boss_Battle") DescribeArena(sb);
+    }
+
+    // The boss arena: who stands where, in world units.
+    static void DescribeArena(StringBuilder sb)
+    {
+        foreach (var go in Engine.AllObjects.Where(g => g.activeInHierarchy))
+        {
+            string what = go.name == "Boss" ? "boss" : go.CompareTag("Player") ? "player"
+                : go.GetComponent<Targets_Script>() != null ? "target" : go.GetComponent<Lance_Script>() != null ? "lance" : null;
+            if (what == null) continue;
+            var p = go.transform.position;
+            sb.AppendLine(what + " " + go.name + " at " + p.x.ToString("0.00", CultureInfo.InvariantCulture) + " " + p.y.ToString("0.00", CultureInfo.InvariantCulture));
+        }
+    }
+
+    static readonly System.Collections.Generic.Dictionary<string, char> FloorLetters = new System.Collections.Generic.Dictionary<string, char>
+    {
+        { "Uncover", '#' }, { "Locked", 'X' }, { "Floor", '.' }, { "Enemy", 'E' }, { "Key", 'K' }, { "Door", 'D' },
+        { "Chest", 'C' }, { "Item", 'I' }, { "Shop", 'S' }, { "Trap", 'T' }, { "Bomb", 'B' },
+    };
+
+    // The floor as the player sees it: what lies on top of each cell, the player as P.
+    static void DescribeFloor(StringBuilder sb)
+    {
+        var player = GameObject.FindGameObjectWithTag("Player");
+        if (player == null) return;
+        sb.AppendLine("floor (P you, # covered, X locked, . empty, E enemy, K key, D door, C chest, I item, S shop, T trap):");
+        var enemies = new System.Collections.Generic.List<string>();
+        for (int y = 2; y >= -2; y--)
+        {
+            sb.Append("  ");
+            for (int x = -2; x <= 2; x++)
+            {
+                var hit = Physics2D.GetRayIntersection(new Ray(new Vector3(x, y, -10), Vector3.forward));
+                char c = hit ? (FloorLetters.TryGetValue(hit.transform.tag, out var letter) ? letter : '?') : ' ';
+                if (Mathf.RoundToInt(player.transform.position.x) == x && Mathf.RoundToInt(player.transform.position.y) == y) c = 'P';
+                if (hit && hit.transform.CompareTag("Enemy"))
+                    enemies.Add("enemy at " + x + "," + y + " HP " + hit.transform.GetComponent<InitializeEnemy>().enemy.HP);
+                else if (hit && hit.transform.CompareTag("Item"))
+                    enemies.Add("item at " + x + "," + y + ": " + hit.transform.GetComponent<Items_Display_InDungeon>().item.Name);
+                sb.Append(c);
+            }
+            sb.AppendLine();
+        }
+        foreach (var e in enemies) sb.AppendLine(e);
     }
 
     // ---- building blocks ----

@@ -11,16 +11,17 @@ using UnityEngine.UI;
 
 public static class Screen
 {
-    /// <summary>Active objects in hierarchy order, roots in creation order.</summary>
+    /// <summary>Active UI objects not scaled to nothing, in hierarchy order.</summary>
     public static IEnumerable<GameObject> Shown()
     {
-        foreach (var root in Engine.AllObjects.Where(g => g.transform.parent == null).ToList())
+        foreach (var root in Engine.AllObjects.Where(g => g.transform.parent == null && g.name == "Canvas").ToList())
             foreach (var go in Walk(root)) yield return go;
     }
 
     static IEnumerable<GameObject> Walk(GameObject go)
     {
-        if (!go.activeSelf) yield break;
+        var scale = go.transform.localScale;
+        if (!go.activeSelf || scale.x == 0 || scale.y == 0) yield break;
         yield return go;
         foreach (Transform child in go.transform)
             foreach (var g in Walk(child.gameObject)) yield return g;
@@ -66,7 +67,7 @@ public static class Screen
                 if (t.enabled && !string.IsNullOrWhiteSpace(t.text)) sb.AppendLine(go.name + ": " + t.text.Replace("\n", " / "));
             foreach (var t in go.GetComponents<Text>())
                 if (t.enabled && !string.IsNullOrWhiteSpace(t.text)) sb.AppendLine(go.name + ": " + t.text.Replace("\n", " / "));
-            foreach (var s in go.GetComponents<Slider>())
+            foreach (var s in go.GetComponents<Slider>().Where(s => s.enabled))
                 sb.AppendLine("slider " + go.name + " = " + s.value.ToString("0.##", CultureInfo.InvariantCulture));
             foreach (var f in go.GetComponents<TMP_InputField>())
                 sb.AppendLine("input " + go.name + " = \"" + f.text + "\"");

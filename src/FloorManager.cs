@@ -1503,7 +1503,7 @@ public class FloorManager : MonoBehaviour
         }
         else if (Artifact_Used.Code == "G-002") // pocket shop
         {
-            Pocket_Shop_Active = false;
+            Pocket_Shop_Active = true;
         }
     }
     public void Deactivate_Artifacts(Artifact Artifact_Used)

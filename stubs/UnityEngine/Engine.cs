@@ -16,6 +16,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float at)> DelayedDestroy = new List<(Object, float)>();
         internal static int Building;
         internal static int FrameCount;
+        static long yields;
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -89,9 +90,9 @@ namespace UnityEngine
                 }
             foreach (var mb in behaviours)
                 if (mb.started && Runs(mb)) Call(mb, "Update");
-            foreach (var mb in Live())
-                foreach (var co in mb.coroutines.ToList())
-                    if (!co.done && co.frame < FrameCount && Ready(co) && mb.gameObject.activeInHierarchy) Step(mb, co);
+            // waiting coroutines resume in the order they began to wait
+            foreach (var (mb, co) in Live().SelectMany(m => m.coroutines.Select(c => (m, c))).OrderBy(p => p.c.seq).ToList())
+                if (!co.done && co.frame < FrameCount && Ready(co) && mb.gameObject.activeInHierarchy) Step(mb, co);
             Triggers();
             EndOfFrame();
         }
@@ -122,6 +123,7 @@ namespace UnityEngine
                 catch (Exception ex) { Debug.LogException(ex); more = false; co.stack.Clear(); }
                 if (!more) { if (co.stack.Count > 0) co.stack.Pop(); continue; }
                 var y = e.Current;
+                co.seq = ++yields;
                 if (y is WaitForSeconds w) { co.resumeAt = Time.time + w.seconds - 1e-4f; return; }
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (y is Coroutine other) { co.waitFor = other; return; }

@@ -168,16 +168,39 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     }
 
+    /// <summary>Xorshift128, seeded as InitState says; its state can be kept and put back.</summary>
     public static class Random
     {
-        static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
+        [Serializable]
+        public struct State { internal uint s0, s1, s2, s3; }
+
+        static State current = Seeded(Environment.TickCount);
+
+        static State Seeded(int seed)
+        {
+            var st = new State { s0 = (uint)seed };
+            st.s1 = st.s0 * 1812433253u + 1;
+            st.s2 = st.s1 * 1812433253u + 1;
+            st.s3 = st.s2 * 1812433253u + 1;
+            return st;
+        }
+
+        static uint Next()
+        {
+            uint t = current.s0 ^ (current.s0 << 11);
+            current.s0 = current.s1; current.s1 = current.s2; current.s2 = current.s3;
+            current.s3 = current.s3 ^ (current.s3 >> 19) ^ t ^ (t >> 8);
+            return current.s3;
+        }
+
+        public static State state { get { return current; } set { current = value; } }
+        public static void InitState(int seed) { current = Seeded(seed); }
         /// <summary>Excludes max, as Unity's integer Range does.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static int Range(int min, int max) { return max <= min ? min : min + (int)(Next() % (uint)(max - min)); }
         /// <summary>Includes max, as Unity's float Range does.</summary>
         public static float Range(float min, float max)
         {
-            double t = rng.Next(0, 1 << 24) / (double)((1 << 24) - 1);
+            double t = (Next() & 0xFFFFFF) / (double)0xFFFFFF;
             return min + (float)(t * (max - min));
         }
         public static float value { get { return Range(0f, 1f); } }

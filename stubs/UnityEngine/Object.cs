@@ -176,6 +176,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float resumeAt;
         internal int frame;
+        internal long seq;
         internal Coroutine waitFor;
         internal bool done;
     }

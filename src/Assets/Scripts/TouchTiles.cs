@@ -630,7 +630,7 @@ public class TouchTiles : MonoBehaviour
         {
             SaveManager.Instance.CharacterXp[0] = FloorManager.instance.Active_Character().XP;
         }
-        else if (FloorManager.instance.Active_Character().Name == "GoldSeeker")
+        else if (FloorManager.instance.Active_Character().Name == "Gold Seeker")
         {
             SaveManager.Instance.CharacterXp[1] = FloorManager.instance.Active_Character().XP;
         }
