@@ -16,15 +16,15 @@ public class Game
 {
     public const float FrameTime = 1f / 60f;
     static Dictionary<FieldInfo, object> firstStatics;
-    readonly bool paced;
+    /// <summary>Whether frames are paced to real time, as the console plays; tests may turn it on where scripts time themselves in real time.</summary>
+    public bool Paced;
     readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-    double gameSeconds;
 
     /// <summary>Starts the game as a fresh launch of the app would: statics and data assets as built.</summary>
     public Game(string scene = "Title", bool paced = false, int? seed = null)
     {
         if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
-        this.paced = paced;
+        Paced = paced;
         var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
         culture.DateTimeFormat.ShortDatePattern = "dd/MM/yyyy";
         culture.DateTimeFormat.LongTimePattern = "HH:mm:ss";
@@ -67,12 +67,12 @@ public class Game
     public void Frame()
     {
         Engine.Frame(FrameTime);
-        gameSeconds += FrameTime;
-        if (paced)
+        if (Paced)
         {
-            var ahead = gameSeconds - clock.Elapsed.TotalSeconds;
+            var ahead = FrameTime - clock.Elapsed.TotalSeconds;
             if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
         }
+        clock.Restart();
     }
 
     public void Wait(float seconds)

@@ -18,6 +18,8 @@ public static partial class Scenes
         SceneManager.RegisterBuilder("Artifact_Selection_Scene", ArtifactScene);
         SceneManager.RegisterBuilder("Boss_Battle", BossBattle);
         SceneManager.RegisterBuilder("Victory Scene", VictoryScene);
+        SceneManager.RegisterBuilder("Scene_Test1", PrototypeRoom);
+        SceneManager.RegisterBuilder("Scene_Test2", PrototypeRoom);
     }
 
     /// <summary>What `look` adds for scenes with a world to show.</summary>

@@ -20,22 +20,31 @@ public abstract class GameTest : IDisposable
     protected JsonObject Save { get { return JsonNode.Parse(SaveFile).AsObject(); } }
 
     /// <summary>Launches the app and taps Start on the title.</summary>
-    protected static Game Launch()
+    protected static Game Launch(int? seed = null)
     {
-        var game = new Game("Title");
+        var game = new Game("Title", seed: seed);
         game.Do("tap Start");
         game.Wait(0.2f);
         return game;
     }
 
     /// <summary>Launches once to write the first save, changes it, and launches again.</summary>
-    protected Game LaunchWith(Action<JsonObject> change)
+    protected Game LaunchWith(Action<JsonObject> change, int? seed = null)
     {
         Launch();
         var save = Save;
         change(save);
         File.WriteAllText(Path.Combine(SaveFolder, "data.lol"), save.ToJsonString());
-        return Launch();
+        return Launch(seed);
+    }
+
+    /// <summary>Opens the dungeon map and the Nth dungeon button it shows, and waits until the floor is playable.</summary>
+    protected static Game EnterDungeon(Game game, string button = "Dungeon")
+    {
+        game.Do("tap Dungeons");
+        game.Do("tap " + button);
+        game.Wait(2.6f);
+        return game;
     }
 
     /// <summary>The text after "NAME: " on the screen, or null.</summary>

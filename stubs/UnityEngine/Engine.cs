@@ -268,7 +268,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(Any | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsLiteral || f.IsInitOnly && !engineType) continue;
-                    bool serialized = engineType || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField));
+                    bool serialized = engineType || (f.IsPublic && !f.Attributes.HasFlag(FieldAttributes.NotSerialized)) || f.IsDefined(typeof(SerializeField));
                     if (!serialized) continue;
                     f.SetValue(dst, MapValue(f.GetValue(src), map));
                 }

@@ -59,7 +59,7 @@ namespace UnityEngine
         static IEnumerable<FieldInfo> Serialized(Type t)
         {
             foreach (var f in t.GetFields(Fields))
-                if (!f.IsStatic && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)))) yield return f;
+                if (!f.IsStatic && !f.Attributes.HasFlag(FieldAttributes.NotSerialized) && (f.IsPublic || f.IsDefined(typeof(SerializeField)))) yield return f;
         }
 
         static JsonNode Write(object v, Type t)
