@@ -228,3 +228,161 @@ public class RunTests : DungeonTest
         Assert.Equal("1 / 7", Text(game, "Floor"));
     }
 }
+
+public class ShopAndItemTests : DungeonTest
+{
+    static int Wares(string look, out string ware, int gold)
+    {
+        // "[n] WareK (Item, price, xN)": the cheapest ware this gold buys
+        ware = null;
+        int best = int.MaxValue;
+        foreach (var part in look.Split(" [").Where(p => p.Contains("] Ware")))
+        {
+            var name = part.Split("] ")[1].Split(' ')[0];
+            var fields = part.Split('(')[1].TrimEnd(')', '\n', '\r').Split(", ");
+            int price = int.Parse(fields[1]);
+            if (price <= gold && price < best) { best = price; ware = name; }
+        }
+        return best;
+    }
+
+    [Fact]
+    public void TheDungeonShopSellsForGoldBuysBackAllButBonfiresAndCloses()
+    {
+        FirstSeed(save => save["CharacterAtk"][0] = 400, game =>
+        {
+            Bot.Explore(game);
+            int gold = Number(game, "Gold");
+            if (!Bot.GoTo(game, 'S')) return false;
+            game.Wait(0.5f);
+            var look = game.Do("look");
+            Assert.Equal("Shop", Text(game, "ShopTitle"));
+            int price = Wares(look, out var ware, gold);
+            if (ware == null) return false;
+            game.Do("tap " + ware);
+            game.Wait(0.5f);
+            var item = Text(game, "ItemName");
+            game.Do("tap BuyWithGold");
+            game.Wait(0.5f);
+            Assert.Equal(gold - price, Number(game, "Gold"));
+            Assert.Contains("InventoryItem(Clone) (" + item, game.Do("look"));
+
+            game.Do("tap SellAll");
+            Assert.True(Number(game, "Gold") > gold - price);
+            game.Do("tap CloseShop");
+            game.Wait(0.5f);
+            Assert.Null(Text(game, "ShopTitle"));
+            return true;
+        });
+    }
+
+    [Fact]
+    public void ThePocketShopLetsTheGoldSeekerReloadTheWares()
+    {
+        FirstSeed(save => { save["GoldSeeker"] = true; save["ActiveCharacter"] = "Gold Seeker"; save["CharacterAtk"][1] = 400; }, game =>
+        {
+            if (!ChooseArtifact(game, "Pocket Shop")) return false;
+            Bot.Explore(game, look => Bot.Grid(look).Cast<char>().Contains('S'));
+            if (!Bot.GoTo(game, 'S')) return false;
+            game.Wait(0.5f);
+            var before = game.Do("look");
+            Assert.Contains("ReloadShop", before);
+            game.Do("tap ReloadShop");
+            Assert.NotEqual(before, game.Do("look"));
+            return true;
+        }, from: 26);
+    }
+
+    [Fact]
+    public void AnItemOfTheInventoryShowsItsDetailsAndIsUsed()
+    {
+        FirstSeed(save => save["CharacterAtk"][0] = 400, game =>
+        {
+            Bot.Explore(game, look => look.Contains("(Valentine Cake"));
+            if (!game.Do("look").Contains("(Valentine Cake")) return false;
+            int hp = HP(game);
+            game.Do("tap InventoryItem(Clone)");
+            game.Wait(0.5f);
+            Assert.Equal("Valentine Cake", Text(game, "ItemName"));
+            Assert.Equal("+5 health and max health", Text(game, "ItemPower"));
+            Assert.Contains("BuyWithRubies (USE)", game.Do("look"));
+            game.Do("tap BuyWithRubies");
+            game.Wait(0.5f);
+            Assert.Equal(hp + 10, HP(game)); // 5 times the consumable and healing boosts, 1 each
+            Assert.DoesNotContain("Valentine Cake", game.Do("look"));
+            return true;
+        }, from: 3);
+    }
+}
+
+public class BossTests : DungeonTest
+{
+    /// <summary>Clears each floor, takes the first artifact offered, and stops at the boss.</summary>
+    static bool ReachBoss(Game game)
+    {
+        while (game.Scene == "Basic_Scene")
+        {
+            Bot.Explore(game);
+            if (!Bot.FinishFloor(game)) return false;
+            if (game.Scene == "Artifact_Selection_Scene")
+            {
+                game.Do("tap Artifact1");
+                game.Wait(0.5f);
+                game.Do("tap Confirm");
+                game.Wait(4f);
+            }
+        }
+        game.Wait(0.5f);
+        return game.Scene == "Boss_Battle";
+    }
+
+    [Fact]
+    public void TheBossTakesBombsAndTargetsItsLancesHurtAndItsDeathLeadsToVictory()
+    {
+        var game = FirstSeed(save => save["CharacterAtk"][0] = 300, g => ReachBoss(g) && g.Do("look").Contains("(Bomb"), from: 15);
+        Assert.Equal("500 / 500 Hp", Text(game, "BossHealth"));
+        var bomb = game.Do("look").Split(" [").First(p => p.Contains("] InventoryItem(Clone) (Bomb"));
+        game.Do("tap #" + bomb.Split(']')[0]);
+        game.Wait(1.5f);
+        Assert.Equal("200 / 500 Hp", Text(game, "BossHealth"));
+
+        // targets and lances time themselves in real time: from here the fight is paced
+        game.Paced = true;
+        for (int i = 0; i < 80 && !game.Do("look").Contains("lance "); i++) game.Wait(0.5f);
+        int hp = HP(game);
+        game.Wait(3f);
+        Assert.True(HP(game) < hp);
+        game.Do("drag 2 -1");
+        Assert.Contains("player Player at 2.00 -1.00", game.Do("look"));
+
+        for (int i = 0; i < 80 && !game.Do("look").Contains("target "); i++) game.Wait(0.25f);
+        game.Do("touch Target(Clone)");
+        Assert.Equal("0 / 500 Hp", Text(game, "BossHealth"));
+        game.Wait(2f);
+        Assert.Equal("Victory Scene", game.Scene);
+    }
+
+    [Fact]
+    public void VictoryRewardsArePickedUpAndTheTavernAddsTheRunAndUnlocksTheNextDungeon()
+    {
+        var game = FirstSeed(save => save["CharacterAtk"][0] = 600, ReachBoss);
+        int gold = Number(game, "Gold"), rubies = Number(game, "Rubies");
+        for (int i = 0; i < 200 && !game.Do("look").Contains("target "); i++) game.Wait(0.5f);
+        game.Do("touch Target(Clone)");
+        game.Wait(2f);
+        var rewards = game.Do("look");
+        Assert.Equal("Victory!", Text(game, "VictoryTitle"));
+        for (int i = 1; i <= 5; i++) game.Do("tap Take" + i);
+        Assert.DoesNotContain("Take", game.Do("look"));
+        int Count(string reward) { return rewards.Split(" [").Count(p => p.Contains("(" + reward + ")")); }
+        game.Do("tap EndDungeon");
+        game.Wait(2f);
+        Assert.Equal("EloShop", game.Scene);
+        Assert.Equal(gold + 50 * Count("Gold Pouch") + 240 * Count("Gold Chest"), (float)Save["_SavedGoldOutRun"]);
+        Assert.Equal(rubies + 15 * Count("Ruby") + 35 * Count("Ruby Cluster"), (float)Save["_SavedRuby"]);
+        Assert.Equal(Count("Tom Shard") + 5 * Count("Tom Shards"), (int)Save["Tom_Shards"]);
+        Assert.Equal(1, (int)Save["Dungeon"]);
+        game.Do("tap Dungeons");
+        Assert.Equal(2, Screen.Buttons().Count(b => b.gameObject.name == "Dungeon"));
+    }
+}

@@ -13,7 +13,15 @@ namespace UnityEngine
         internal Vector2 Max { get { return Center + Extent; } }
         Vector2 Center { get { var s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); } }
         Vector2 Extent { get { var s = transform.lossyScale; return new Vector2(Mathf.Abs(Size.x * s.x), Mathf.Abs(Size.y * s.y)) / 2; } }
-        public Bounds bounds { get { return new Bounds { center = new Vector3(Center.x, Center.y, transform.position.z), extents = Extent }; } }
+        /// <summary>Empty, as in Unity, while the collider is disabled or its object inactive.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                if (!enabled || !gameObject.activeInHierarchy) return new Bounds();
+                return new Bounds { center = new Vector3(Center.x, Center.y, transform.position.z), extents = Extent };
+            }
+        }
         internal bool Holds(Vector2 p) { return p.x >= Min.x && p.x <= Max.x && p.y >= Min.y && p.y <= Max.y; }
         internal bool Overlaps(Collider2D o) { return Min.x < o.Max.x && o.Min.x < Max.x && Min.y < o.Max.y && o.Min.y < Max.y; }
     }
