@@ -259,3 +259,29 @@ public class TavernTests : GameTest
         Assert.Equal(0f, effects, 2);
     }
 }
+
+public class PrototypeRoomTests : GameTest
+{
+    [Fact]
+    public void HpDamageAndGoldChangeAndGoWithThePlayerToTheNextRoom()
+    {
+        var game = new Game("Scene_Test1");
+        Assert.Equal("Level 1", Text(game, "Room"));
+        game.Do("tap MoreHP");
+        game.Do("tap LessDmg");
+        game.Do("tap MoreGold");
+        game.Do("tap MoreGold");
+        Assert.Equal("25", Text(game, "HP"));
+        game.Do("tap NextRoom");
+        game.Wait(0.1f);
+        Assert.Equal("Scene_Test2", game.Scene);
+        Assert.Equal("Level 2", Text(game, "Room"));
+        Assert.Equal("25", Text(game, "HP"));
+        Assert.Equal("5", Text(game, "Damage"));
+        Assert.Equal("10", Text(game, "Gold"));
+        game.Do("tap NextRoom");
+        game.Wait(0.1f);
+        Assert.Equal("Scene_Test1", game.Scene);
+        Assert.Equal("Level 3", Text(game, "Room"));
+    }
+}
