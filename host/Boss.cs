@@ -46,15 +46,7 @@ public static partial class Scenes
 
     static void BossBattle()
     {
-        var prefabs = Prefabs();
-        MainCamera(new Vector3(0, 0, -10));
-        var vcam = Obj<Cinemachine.CinemachineVirtualCamera>("CM vcam");
-        var canvas = Obj("Canvas");
-        var itemDetails = ItemDetailsPrefab(prefabs);
-        var inventory = InventoryBar(canvas.transform, prefabs, itemDetails);
-        var manager = DungeonManager(canvas, prefabs);
-        inventory.Floor_Manager_Ref = manager;
-        manager.Inventory_Visual = inventory.gameObject;
+        var (prefabs, vcam, canvas, manager, _) = World();
 
         // The boss: child 0 its drawn figure
         var bossObj = Obj("Boss");
@@ -111,23 +103,8 @@ public static partial class Scenes
 
     static void VictoryScene()
     {
-        var prefabs = Prefabs();
         var canvas = Obj("Canvas");
-        var managerObj = Obj("FloorManager", canvas.transform);
-        var manager = managerObj.AddComponent<FloorManager>();
-        var characters = managerObj.AddComponent<Characters_Ref>();
-        characters.Adventurer = Assets.Character("Adventurer");
-        characters.GoldSeeker = Assets.Character("Gold Seeker");
-        characters.TheQueen = Assets.Character("Queen");
-        characters.Jester = Assets.Character("Jester");
-        ItemsRef(managerObj);
-        managerObj.AddComponent<AudioSource>();
-        Obj<SaveManager>("SaveManager", canvas.transform);
-        manager.Canvas_Ref = canvas;
-        manager.mixer = Assets.Mixer;
-        manager.Unlocked_Character = new System.Collections.Generic.List<bool> { true, false, false, false, false };
-        manager.Close_Floor = Obj<Animator>("CloseFloor", canvas.transform);
-        manager.Close_Floor.enabled = false;
+        var manager = Manager(canvas);
 
         Label("VictoryTitle", canvas.transform, "Victory!");
         var loot = Obj<BossLoot>("BossLoot", canvas.transform);

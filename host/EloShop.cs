@@ -12,26 +12,14 @@ public static partial class Scenes
         var prefabs = Prefabs();
         var canvas = Obj("Canvas");
         var itemDetails = ItemDetailsPrefab(prefabs);
-        var managerObj = Obj("FloorManager", canvas.transform);
-        var manager = managerObj.AddComponent<FloorManager>();
-        var characters = managerObj.AddComponent<Characters_Ref>();
-        characters.Adventurer = Assets.Character("Adventurer");
-        characters.GoldSeeker = Assets.Character("Gold Seeker");
-        characters.TheQueen = Assets.Character("Queen");
-        characters.Jester = Assets.Character("Jester");
-        ItemsRef(managerObj);
-        managerObj.AddComponent<AudioSource>();
-        Obj<SaveManager>("SaveManager", canvas.transform);
+        var manager = Manager(canvas);
+        var managerObj = manager.gameObject;
+        var characters = managerObj.GetComponent<Characters_Ref>();
         var inventory = InventoryBar(canvas.transform, prefabs, itemDetails);
         inventory.Floor_Manager_Ref = manager;
         manager.Inventory_Visual = inventory.gameObject;
-        manager.Canvas_Ref = canvas;
-        manager.mixer = Assets.Mixer;
-        manager.Unlocked_Character = new System.Collections.Generic.List<bool> { true, false, false, false, false };
         manager.Insufficient_Funds_Prefab = NotEnoughMoneyPrefab(prefabs);
         manager.Tutorial_Prefab = TutorialPrefab(prefabs);
-        manager.Close_Floor = Obj<Animator>("CloseFloor", canvas.transform);
-        manager.Close_Floor.enabled = false;
 
         var outLoopObj = Obj("OutLoop", canvas.transform);
         var outLoop = outLoopObj.AddComponent<Out_Loop_Script>();
@@ -90,19 +78,6 @@ public static partial class Scenes
         manager.OpenDungeon = Obj("EnteringDungeon", canvas.transform, false);
         Label("EnteringText", manager.OpenDungeon.transform, "Entering the dungeon...");
         outLoop.Loading = Obj("Loading", canvas.transform, false);
-    }
-
-    static Items_Ref ItemsRef(GameObject owner)
-    {
-        var items = owner.AddComponent<Items_Ref>();
-        items.Moms_Soup = Assets.Item("001");
-        items.ValentineCake = Assets.Item("002");
-        items.BerserkerPotion = Assets.Item("003");
-        items.Bonfire = Assets.Item("004");
-        items.ClearSightedPotion = Assets.Item("005");
-        items.Bomb = Assets.Item("006");
-        items.InvisiblityPotion = Assets.Item("008");
-        return items;
     }
 
     static Image BoostIcon(string name, Transform parent, string text)
@@ -290,13 +265,7 @@ public static partial class Scenes
         details.Queen_Artifacts = Assets.Artifacts.Where(a => a.Character == "Queen").ToList();
         details.Gold_Artifacts = Assets.Artifacts.Where(a => a.Character == "Gold Seeker").ToList();
         details.Jester_Artifacts = Assets.Artifacts.Where(a => a.Character == "Jester").ToList();
-        var entry = Obj("ArtifactEntry", prefabs);
-        var description = entry.AddComponent<Artif_Chara_Description>();
-        description.Artifact_Image = Img("ArtifactImage", entry.transform);
-        description.Name = Label("ArtifactName", entry.transform);
-        description.Quantity_TMPro = Label("ArtifactQuantity", entry.transform);
-        description.Description = Label("ArtifactDescription", entry.transform);
-        details.Artifact_Individuals = entry;
+        details.Artifact_Individuals = ArtifactEntryPrefab(prefabs);
         Btn("BuyWithRubies", root.transform, details, "Purchase_Hard_Currency");
         Btn("BuyWithGold", root.transform, details, "Purchase_Soft_Currency");
         Btn("Close", root.transform, details, "CloseBuy_Character");

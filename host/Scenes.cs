@@ -132,6 +132,34 @@ public static partial class Scenes
         return field;
     }
 
+    /// <summary>FloorManager as every scene has it: with Characters_Ref, Items_Ref, an AudioSource and a SaveManager beside it.</summary>
+    static FloorManager Manager(GameObject canvas)
+    {
+        var managerObj = Obj("FloorManager", canvas.transform);
+        var manager = managerObj.AddComponent<FloorManager>();
+        var characters = managerObj.AddComponent<Characters_Ref>();
+        characters.Adventurer = Assets.Character("Adventurer");
+        characters.GoldSeeker = Assets.Character("Gold Seeker");
+        characters.TheQueen = Assets.Character("Queen");
+        characters.Jester = Assets.Character("Jester");
+        var items = managerObj.AddComponent<Items_Ref>();
+        items.Moms_Soup = Assets.Item("001");
+        items.ValentineCake = Assets.Item("002");
+        items.BerserkerPotion = Assets.Item("003");
+        items.Bonfire = Assets.Item("004");
+        items.ClearSightedPotion = Assets.Item("005");
+        items.Bomb = Assets.Item("006");
+        items.InvisiblityPotion = Assets.Item("008");
+        managerObj.AddComponent<AudioSource>();
+        Obj<SaveManager>("SaveManager", canvas.transform);
+        manager.Canvas_Ref = canvas;
+        manager.mixer = Assets.Mixer;
+        manager.Unlocked_Character = new System.Collections.Generic.List<bool> { true, false, false, false, false };
+        manager.Close_Floor = Obj<Animator>("CloseFloor", canvas.transform);
+        manager.Close_Floor.enabled = false;
+        return manager;
+    }
+
     /// <summary>Prefabs are kept under an inactive root, as assets the scene refers to.</summary>
     static Transform Prefabs()
     {

@@ -925,6 +925,10 @@ public class FloorManager : MonoBehaviour
                         Quantity = 0;
                     }
                 }
+                else if (Quantity > 0)
+                {
+                    break; // every slot is full
+                }
             }
         }
         else if (Inventory.Count < 8)

@@ -293,6 +293,36 @@ public class ShopAndItemTests : DungeonTest
         }, from: 26);
     }
 
+    static string[] Held(string look) { return look.Split(" [").Where(p => p.Contains("] InventoryItem(Clone) (")).Select(p => p.Split('(')[2].Split(',', ')')[0]).ToArray(); }
+    [Fact]
+    public void AFullInventoryTakesNoNewKindOfItem()
+    {
+        FirstSeed(save => save["CharacterAtk"][0] = 400, game =>
+        {
+            for (int floor = 1; floor <= 4 && Held(game.Do("look")).Length < 4; floor++)
+            {
+                Bot.Explore(game);
+                if (Held(game.Do("look")).Length < 4 && !ChooseArtifact(game, null)) return false;
+            }
+            var held = Held(game.Do("look"));
+            if (held.Length < 4 || !Bot.GoTo(game, 'S')) return false;
+            game.Wait(0.5f);
+            int gold = Number(game, "Gold");
+            var look = game.Do("look");
+            var ware = look.Split(" [").Where(p => p.Contains("] Ware")).Select(p => p.Split("] ")[1])
+                .FirstOrDefault(p => !held.Contains(p.Split('(')[1].Split(',')[0]) && int.Parse(p.Split(", ")[1]) <= gold);
+            if (ware == null) return false;
+            game.Do("tap " + ware.Split(' ')[0]);
+            game.Wait(0.5f);
+            game.Do("tap BuyWithGold");
+            game.Wait(0.5f);
+            Assert.Equal(gold, Number(game, "Gold"));
+            Assert.Equal(held, Held(game.Do("look")));
+            Assert.Null(Text(game, "ItemName"));
+            return true;
+        }, from: 35);
+    }
+
     [Fact]
     public void AnItemOfTheInventoryShowsItsDetailsAndIsUsed()
     {
