@@ -52,7 +52,6 @@ public abstract class DungeonTest : GameTest
 public class DungeonTests : DungeonTest
 {
     static int Covered(Game game) { var g = Bot.Grid(game.Do("look")); return Enumerable.Range(0, 25).Count(i => "#X".Contains(g[i % 5, i / 5])); }
-    static int Number(Game game, string name) { return int.Parse(Text(game, name).Split(' ')[0]); }
 
     [Fact]
     public void DungeonsAreNamedLockedBeyondTheOneReachedAndOpenUnderTheirName()
