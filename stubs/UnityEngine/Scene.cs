@@ -63,6 +63,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Destroys every object of the scene and builds the named one at once.</summary>
         public static void LoadNow(string name)
         {
+            pending = null;
             Engine.ClearScene();
             active = name;
             Engine.Build(builders[name]);
