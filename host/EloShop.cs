@@ -192,20 +192,10 @@ public static partial class Scenes
         foreach (var code in new[] { "XP1", "XP2", "XP3", "Gold1", "Gold2", "Gold3", "Drop2", "009" })
         {
             var item = Assets.Item(code);
-            var button = Btn(item.Name, outLoop.Shop_Boosts.transform, null, null);
-            var small = button.gameObject.AddComponent<Item_Small>();
-            button.onClick.AddPersistentListener(small, "Get_Details");
+            var small = Ware(item.Name, outLoop.Shop_Boosts.transform, item, itemDetails);
             small.Floor_Script_Ref = manager;
-            small.Displayed_Item = item;
             small.Amount_on_Sale = 1;
-            small.Openable = true;
-            small.For_Sale = true;
             small.Canvas_Ref = manager.Canvas_Ref;
-            small.Bigger_Item = itemDetails;
-            small.Image_Item = Img("ItemImage", button.transform);
-            small.Different_Textboxes = new[] { Label("GoldPrice", button.transform), Label("RubyPrice", button.transform), Label("Amount", button.transform) };
-            small.Different_Images = new[] { Img("GoldIcon", button.transform).gameObject, Img("RubyIcon", button.transform).gameObject };
-            small.SoldOut = Label("SoldOut", button.transform, "Sold out").gameObject;
         }
 
         outLoop.Shop_Purchases = Obj("Shop_Purchases", menu.transform, false);

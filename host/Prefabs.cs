@@ -41,6 +41,23 @@ public static partial class Scenes
         return root;
     }
 
+    /// <summary>A ware for sale, as both shops lay it out: its image, prices, amount and sold-out mark.</summary>
+    static Item_Small Ware(string name, Transform parent, Item item, GameObject itemDetails)
+    {
+        var button = Btn(name, parent, null, null);
+        var small = button.gameObject.AddComponent<Item_Small>();
+        button.onClick.AddPersistentListener(small, "Get_Details");
+        small.Displayed_Item = item;
+        small.For_Sale = true;
+        small.Openable = true;
+        small.Bigger_Item = itemDetails;
+        small.Image_Item = Img("ItemImage", button.transform);
+        small.Different_Textboxes = new[] { Label("GoldPrice", button.transform), Label("RubyPrice", button.transform), Label("Amount", button.transform) };
+        small.Different_Images = new[] { Img("GoldIcon", button.transform).gameObject, Img("RubyIcon", button.transform).gameObject };
+        small.SoldOut = Label("SoldOut", button.transform, "Sold out").gameObject;
+        return small;
+    }
+
     static GameObject SmallInventoryPrefab(Transform prefabs, GameObject itemDetails)
     {
         var button = Btn("InventoryItem", prefabs, null, null);

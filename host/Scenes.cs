@@ -96,12 +96,12 @@ public static partial class Scenes
         return label;
     }
 
-    /// <summary>A button whose onClick calls target.method(args), as the scene file wires it.</summary>
-    public static Button Btn(string name, Transform parent, Object target, string method, params object[] args)
+    /// <summary>A button whose onClick calls target.method(), as the scene file wires it.</summary>
+    public static Button Btn(string name, Transform parent, Object target, string method)
     {
         var button = Obj<Button>(name, parent);
         button.gameObject.AddComponent<Image>();
-        if (target != null) button.onClick.AddPersistentListener(target, method, args);
+        if (target != null) button.onClick.AddPersistentListener(target, method);
         return button;
     }
 

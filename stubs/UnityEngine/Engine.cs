@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Object> ToDestroy = new List<Object>();
-        internal static readonly List<(Object obj, float at)> DelayedDestroy = new List<(Object, float)>();
         internal static int Building;
         internal static int FrameCount;
         static long yields;
@@ -49,7 +48,6 @@ namespace UnityEngine
 
         static void AwakeObject(GameObject go)
         {
-            go.awoken = true;
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (!mb.awoken && go.activeInHierarchy) CallAwake(mb);
         }
@@ -155,11 +153,6 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            foreach (var d in DelayedDestroy.Where(d => Time.time >= d.at).ToList())
-            {
-                DelayedDestroy.Remove(d);
-                ToDestroy.Add(d.obj);
-            }
             var list = ToDestroy.ToList();
             ToDestroy.Clear();
             foreach (var o in list) DestroyNow(o);
@@ -196,7 +189,6 @@ namespace UnityEngine
             foreach (var go in Objects.ToList()) DestroyNow(go);
             Objects.Clear();
             ToDestroy.Clear();
-            DelayedDestroy.Clear();
             touching.Clear();
         }
 

@@ -27,8 +27,6 @@ namespace UnityEngine
         /// <summary>Where the log lines go; the host may point it elsewhere.</summary>
         public static Action<string> Sink = Console.WriteLine;
         public static void Log(object message) { Sink(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
         public static void LogException(Exception e) { Log(e.ToString()); }
     }
 
@@ -45,7 +43,6 @@ namespace UnityEngine
                 return path;
             }
         }
-        public static void Quit() { }
     }
 
     /// <summary>Public fields of plain classes, arrays and lists included, as Unity's JsonUtility.</summary>
@@ -148,19 +145,16 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
-        public int sortingOrder;
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
     public class LineRenderer : Renderer
     {
         public float startWidth, endWidth;
         public bool useWorldSpace = true;
-        public int positionCount = 2;
         public Vector3[] positions = new Vector3[2];
         public void SetPosition(int index, Vector3 p) { if (index >= positions.Length) Array.Resize(ref positions, index + 1); positions[index] = p; }
     }
@@ -170,7 +164,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool isPlaying;
-        public Audio.AudioMixerGroup outputAudioMixerGroup;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { }
@@ -182,9 +175,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1;
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && (bool)v; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void Play(string state) { parameters["state"] = state; }
     }
@@ -201,28 +191,13 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public MainModule main { get { return new MainModule(this); } }
-        public Color startColor = Color.white;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public struct MainModule
-        {
-            readonly ParticleSystem system;
-            internal MainModule(ParticleSystem s) { system = s; }
-            public MinMaxGradient startColor { get { return system.startColor; } set { system.startColor = value.color; } }
-        }
-        public struct MinMaxGradient
-        {
-            public Color color;
-            public static implicit operator MinMaxGradient(Color c) { return new MinMaxGradient { color = c }; }
-        }
     }
 }
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { }
-
     public class AudioMixer : Object
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();

@@ -26,7 +26,6 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { if (obj) Engine.ToDestroy.Add(obj); }
-        public static void Destroy(Object obj, float delay) { if (obj) Engine.DelayedDestroy.Add((obj, Time.time + delay)); }
         public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -45,16 +44,12 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return Engine.Clone(original, parent, true, position, rotation); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelf_ = true;
-        internal bool awoken;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; private set; }
@@ -68,11 +63,6 @@ namespace UnityEngine
             transform.gameObject = this;
             components.Add(transform);
             Engine.Objects.Add(this);
-            awoken = Engine.Building == 0;
-        }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (var t in types) AddComponent(t);
         }
 
         public bool activeSelf { get { return activeSelf_; } }
@@ -107,7 +97,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.destroyed) return t; return default; }
-        public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -131,11 +120,6 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
 
         public static GameObject Find(string name)
         {
@@ -145,10 +129,6 @@ namespace UnityEngine
         {
             return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
         }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.Objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        }
     }
 
     public class Component : Object
@@ -157,18 +137,15 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
         public bool CompareTag(string t) { return gameObject.tag == t; }
     }
 
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -194,8 +171,6 @@ namespace UnityEngine
             Engine.Step(this, co);
             return co;
         }
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        public void StopCoroutine(IEnumerator routine) { foreach (var co in coroutines.Where(c => c.stack.Contains(routine)).ToList()) StopCoroutine(co); }
         public void StopAllCoroutines() { foreach (var co in coroutines) co.done = true; coroutines.Clear(); }
         public static void print(object message) { Debug.Log(message); }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
         internal virtual Vector2 Size { get { return Vector2.one; } }
         internal Vector2 Min { get { return Center - Extent; } }
         internal Vector2 Max { get { return Center + Extent; } }
@@ -77,8 +76,6 @@ namespace UnityEngine
     {
         public const float PixelsPerUnit = 100;
         public const int Width = 1080, Height = 1920;
-        public bool orthographic = true;
-        public float orthographicSize = 9.6f;
         public static Camera main
         {
             get
@@ -110,7 +107,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 

@@ -25,24 +25,21 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly List<string> order = new List<string>();
         static string active = "";
         static string pending;
 
         /// <summary>The host registers how each scene is built, as Unity's player would load its scene file.</summary>
         public static void RegisterBuilder(string name, Action builder)
         {
-            if (!builders.ContainsKey(name)) order.Add(name);
             builders[name] = builder;
         }
 
-        public static Scene GetActiveScene() { return new Scene { name = active, buildIndex = order.IndexOf(active) }; }
+        public static Scene GetActiveScene() { return new Scene { name = active }; }
 
         /// <summary>Loads at the end of the frame, as Unity does.</summary>
         public static void LoadScene(string name)
@@ -50,7 +47,6 @@ namespace UnityEngine.SceneManagement
             if (!builders.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' has no builder");
             pending = name;
         }
-        public static void LoadScene(int index) { LoadScene(order[index]); }
 
         internal static void LoadPending()
         {

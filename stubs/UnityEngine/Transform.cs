@@ -12,13 +12,11 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion rotation { get; set; } = Quaternion.identity;
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 
         public Transform parent { get { return parent_; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Add(this); } }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public Vector3 lossyScale
@@ -47,11 +45,6 @@ namespace UnityEngine
             if (newParent != null) newParent.children.Add(this);
             if (worldPositionStays) position = world;
             if (!wasActive && gameObject.activeInHierarchy) Engine.AwakeTree(gameObject);
-        }
-        public Transform Find(string n)
-        {
-            foreach (var c in children) if (c.gameObject.name == n) return c;
-            return null;
         }
     }
 

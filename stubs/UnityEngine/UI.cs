@@ -7,53 +7,41 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-
     public abstract class UnityEventBase
     {
-        // Listeners as a scene file keeps them: a target object, a method name and a fixed argument,
-        // so that a clone's listeners are pointed at the clone's objects.
-        internal List<(Object target, string method, object[] args)> persistent = new List<(Object, string, object[])>();
-        internal List<Delegate> runtime = new List<Delegate>();
+        // Listeners as a scene file keeps them: a target object and a method name, so that a clone's
+        // listeners are pointed at the clone's objects.
+        internal List<(Object target, string method)> persistent = new List<(Object, string)>();
 
-        public void AddPersistentListener(Object target, string method, params object[] args) { persistent.Add((target, method, args)); }
-        public void RemoveAllListeners() { runtime.Clear(); }
+        public void AddPersistentListener(Object target, string method) { persistent.Add((target, method)); }
 
         internal UnityEventBase CloneMapped(Func<Object, Object> map)
         {
             var copy = (UnityEventBase)MemberwiseClone();
-            copy.persistent = persistent.Select(p => (map(p.target), p.method, p.args)).ToList();
-            copy.runtime = new List<Delegate>(runtime);
+            copy.persistent = persistent.Select(p => (map(p.target), p.method)).ToList();
             return copy;
         }
 
-        protected void InvokeAll(object[] dynamicArgs)
+        protected void InvokeAll(object[] call)
         {
-            foreach (var (target, method, args) in persistent.ToList())
+            foreach (var (target, method) in persistent.ToList())
             {
                 if (!target) continue;
-                var call = args.Length > 0 ? args : dynamicArgs;
                 var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                     .First(x => x.Name == method && x.GetParameters().Length == call.Length);
                 try { m.Invoke(target, call); }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             }
-            foreach (var d in runtime.ToList()) d.DynamicInvoke(dynamicArgs);
         }
     }
 
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction call) { runtime.Remove(call); }
         public void Invoke() { InvokeAll(new object[0]); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { runtime.Remove(call); }
         public void Invoke(T0 arg) { InvokeAll(new object[] { arg }); }
     }
 }
@@ -73,7 +61,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Text : Graphic
@@ -97,7 +84,6 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         public float minValue = 0, maxValue = 1;
-        public bool wholeNumbers;
         float current;
         public float value
         {
@@ -105,7 +91,6 @@ namespace UnityEngine.UI
             set
             {
                 var v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
                 if (v == current) return;
                 current = v;
                 onValueChanged.Invoke(v);
@@ -149,7 +134,6 @@ namespace TMPro
     public class TMP_InputField : Selectable
     {
         public TMP_Text textComponent;
-        public int characterLimit;
         string value = "";
         public string text
         {
