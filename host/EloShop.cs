@@ -12,10 +12,11 @@ public static partial class Scenes
         var prefabs = Prefabs();
         var canvas = Obj("Canvas");
         var itemDetails = ItemDetailsPrefab(prefabs);
+        // The bar starts before FloorManager, whose Start redraws it with only the bonfires a run keeps
+        var inventory = InventoryBar(canvas.transform, prefabs, itemDetails);
         var manager = Manager(canvas);
         var managerObj = manager.gameObject;
         var characters = managerObj.GetComponent<Characters_Ref>();
-        var inventory = InventoryBar(canvas.transform, prefabs, itemDetails);
         inventory.Floor_Manager_Ref = manager;
         manager.Inventory_Visual = inventory.gameObject;
         manager.Insufficient_Funds_Prefab = NotEnoughMoneyPrefab(prefabs);

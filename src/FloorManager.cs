@@ -883,6 +883,7 @@ public class FloorManager : MonoBehaviour
         if (Index == 99)
         {
             Inventory.Clear();
+            Inventory_Visual.GetComponent<Player_Inventory>().Clear_AllChildren();
 
         }
     }

@@ -268,6 +268,7 @@ public class ShopAndItemTests : DungeonTest
 
             game.Do("tap SellAll");
             Assert.True(Number(game, "Gold") > gold - price);
+            Assert.DoesNotContain("InventoryItem(Clone)", game.Do("look"));
             game.Do("tap CloseShop");
             game.Wait(0.5f);
             Assert.Null(Text(game, "ShopTitle"));
