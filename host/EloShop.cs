@@ -190,7 +190,7 @@ public static partial class Scenes
         Label("SkinsTitle", outLoop.Shop_Skins.transform, "Skins");
 
         outLoop.Shop_Boosts = Obj("Shop_Boosts", menu.transform, false);
-        foreach (var code in new[] { "XP1", "XP2", "XP3", "Gold1", "Gold2", "Gold3", "Drop2", "009" })
+        foreach (var code in new[] { "XP1", "XP2", "XP3", "Gold1", "Gold2", "Gold3", "Drop2", "009", "004" })
         {
             var item = Assets.Item(code);
             var small = Ware(item.Name, outLoop.Shop_Boosts.transform, item, itemDetails);

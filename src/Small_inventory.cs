@@ -76,9 +76,9 @@ public class Small_inventory : MonoBehaviour
         if (Quantity - 1 == 0)
         {
             Destroy(gameObject);
+            Floor_Mana_Ref.Modify_IndexesAfterRemoval(Index);
         }
         Quantity = Quantity - 1;
-        Floor_Mana_Ref.Modify_IndexesAfterRemoval(Index);
     }
 
     public IEnumerator Scale_Item(GameObject Object, Vector3 a, Vector3 b, float time, float Speed, bool Backwards)

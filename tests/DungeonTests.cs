@@ -10,12 +10,15 @@ public abstract class DungeonTest : GameTest
     protected static int HP(Game game) { return (int)float.Parse(game.Do("look").Split('\n').First(l => l.StartsWith("slider HP = ")).Substring(12)); }
     protected static bool Sees(Game game, char c) { return Bot.Grid(game.Do("look")).Cast<char>().Contains(c); }
 
-    /// <summary>The play of the first seed, counting from `from`, that reaches what try_ checks.</summary>
-    protected Game FirstSeed(Action<JsonObject> change, Func<Game, bool> try_, int from = 1)
+    /// <summary>The play of the first seed, counting from `from`, that reaches what try_ checks;
+    /// `tavern` plays in the tavern before the dungeon opens.</summary>
+    protected Game FirstSeed(Action<JsonObject> change, Func<Game, bool> try_, int from = 1, Action<Game> tavern = null)
     {
         for (int seed = from; seed < from + 100; seed++)
         {
-            var game = EnterDungeon(LaunchWith(change, seed));
+            var game = LaunchWith(change, seed);
+            tavern?.Invoke(game);
+            EnterDungeon(game);
             if (try_(game)) return game;
         }
         throw new Exception("no seed up to 100 reaches it");
@@ -342,6 +345,55 @@ public class ShopAndItemTests : DungeonTest
             Assert.DoesNotContain("Valentine Cake", game.Do("look"));
             return true;
         }, from: 3);
+
+        // two bonfires bought with rubies in the tavern fill the first slot, the first item found, a bomb, the second
+        var game = FirstSeed(save => { save["CharacterAtk"][0] = 400; save["CharaMaxHp"][0] = 60; save["_SavedRuby"] = 20; }, game =>
+        {
+            Bot.Explore(game, look => Held(look).Length > 1);
+            if (!Held(game.Do("look")).SequenceEqual(new[] { "Bonfire", "Bomb" })) return false;
+            Bot.Explore(game, look => Bot.Grid(look).Cast<char>().Contains('E'));
+            if (!Bot.GoTo(game, 'X')) return false; // a locked tile hurts
+            var grid = Bot.Grid(game.Do("look"));
+            var (player, enemy) = (Bot.Find(grid, 'P'), Bot.Find(grid, 'E'));
+            return Math.Abs(player.x - enemy.x) <= 1 && Math.Abs(player.y - enemy.y) <= 1 && HP(game) < 60;
+        }, tavern: game =>
+        {
+            game.Do("tap Shop");
+            game.Do("tap Boosts");
+            for (int i = 0; i < 2; i++)
+            {
+                game.Do("tap Bonfire");
+                game.Wait(0.5f);
+                game.Do("tap BuyWithRubies");
+                game.Wait(0.5f);
+            }
+            Assert.Equal("0", Text(game, "Rubies"));
+            Assert.Equal(new[] { "Bonfire" }, Held(game.Do("look")));
+            game.Do("tap Tavern");
+        });
+        game.Do("tap InventoryItem(Clone)");
+        game.Wait(0.5f);
+        game.Do("tap BuyWithRubies");
+        game.Wait(0.5f);
+        Assert.Equal(60, HP(game));
+
+        // the bomb, taken from the second slot and not the first, kills the enemy beside you as a fight would
+        var enemy = Bot.Find(Bot.Grid(game.Do("look")), 'E');
+        int gold = Number(game, "Gold");
+        var bomb = game.Do("look").Split(" [").First(p => p.Contains("] InventoryItem(Clone) (Bomb"));
+        game.Do("tap #" + bomb.Split(']')[0]);
+        game.Wait(0.5f);
+        Assert.Equal("Hurts the revealed enemies next to you", Text(game, "ItemPower"));
+        game.Do("tap BuyWithRubies");
+        game.Wait(1.5f);
+        Assert.Equal(gold + 25, Number(game, "Gold"));
+        Assert.DoesNotContain("enemy at " + enemy.x + "," + enemy.y, game.Do("look"));
+
+        // the bonfire left is kept when the run ends, and the tavern shows it once
+        Assert.True(Die(game));
+        game.Do("tap ReturnToTavern");
+        game.Wait(0.5f);
+        Assert.Equal(new[] { "Bonfire" }, Held(game.Do("look")));
     }
 }
 

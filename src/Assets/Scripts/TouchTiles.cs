@@ -833,6 +833,7 @@ public class TouchTiles : MonoBehaviour
                                         InitializeEnemy enemyhit = Dungeon.transform.GetChild(i).GetComponent<InitializeEnemy>();
 
                                         enemyhit.enemy.HP -= Damage;
+                                        if (enemyhit.enemy.HP <= 0) CheckIfEnemyKilled(enemyhit, player, false, false);
 
                                         StartCoroutine(ChangeColor(enemyhit.Artwork, enemyhit, player));
 
