@@ -162,13 +162,15 @@ public class RunTests : DungeonTest
     [Fact]
     public void TheChosenArtifactAppliesShowsInTheStatsAndLeavesWithTheRun()
     {
-        var game = FirstSeed(save => { save["CharaMaxHp"][0] = 60; save["CharacterDef"][0] = 0; save["CharacterAtk"][0] = 400; save["_SavedRuby"] = 3; },
+        var game = FirstSeed(save => { save["CharaMaxHp"][0] = 60; save["CharacterDef"][0] = 0; save["CharacterAtk"][0] = 400; save["_SavedRuby"] = 3; save["CharacterXp"][0] = 60; },
             g => ChooseArtifact(g, "Cursed Heart"), from: 4);
         Assert.Equal("2 / 5", Text(game, "Floor"));
         Assert.Equal(40, HP(game));
         game.Do("tap Stats");
         game.Wait(0.5f);
         Assert.Equal("40 / 40", Text(game, "StatsHealth"));
+        Assert.Equal("120/130", Text(game, "StatsXP")); // the next level is reached past 15 XP a level and 115
+        Assert.Contains("slider StatsXPBar = 120\n", game.Do("look"));
         Assert.Equal("Cursed Heart", Text(game, "ArtifactName"));
         Assert.Equal("Decreases max health HP - 20", Text(game, "ArtifactDescription"));
         game.Do("tap CloseStats");
@@ -251,7 +253,7 @@ public class ShopAndItemTests : DungeonTest
     [Fact]
     public void TheDungeonShopSellsForGoldBuysBackAllButBonfiresAndCloses()
     {
-        FirstSeed(save => save["CharacterAtk"][0] = 400, game =>
+        FirstSeed(save => { save["CharacterAtk"][0] = 400; save["CharacterXp"][0] = 60; }, game =>
         {
             Bot.Explore(game);
             int gold = Number(game, "Gold");
@@ -259,6 +261,7 @@ public class ShopAndItemTests : DungeonTest
             game.Wait(0.5f);
             var look = game.Do("look");
             Assert.Equal("Shop", Text(game, "ShopTitle"));
+            Assert.Contains("slider ShopXP = 120\n", look); // three kills' XP, short of the 130 that level 1 needs
             int price = Wares(look, out var ware, gold);
             if (ware == null) return false;
             game.Do("tap " + ware);

@@ -109,11 +109,13 @@ public class TavernTests : GameTest
     [Fact]
     public void ACharacterIsBoughtWithRubiesOrGoldAndShortMoneyOffersTheRubyShop()
     {
-        var game = LaunchWith(save => { save["_SavedGoldOutRun"] = 9000; save["_SavedRuby"] = 160; });
+        var game = LaunchWith(save => { save["_SavedGoldOutRun"] = 9000; save["_SavedRuby"] = 160; save["CharacterXp"][1] = 120; });
         game.Do("tap Shop");
         game.Do("tap Hire");
         game.Do("tap Gold Seeker");
         game.Wait(0.5f);
+        Assert.Equal("120 / 130", Text(game, "XP")); // the next level is reached past 15 XP a level and 115
+        Assert.Contains("slider XP = 120\n", game.Do("look"));
         game.Do("tap BuyWithRubies");
         game.Wait(0.5f);
         Assert.Equal("10", Text(game, "Rubies"));
@@ -142,8 +144,9 @@ public class TavernTests : GameTest
     [Fact]
     public void TheActiveCharacterIsChosenAndTomStaysHiddenUntilEnoughShards()
     {
-        var game = LaunchWith(save => { save["Queen"] = true; save["Tom_Shards"] = 3; });
+        var game = LaunchWith(save => { save["Queen"] = true; save["Tom_Shards"] = 3; save["CharacterXp"][0] = 120; });
         game.Do("tap Characters");
+        Assert.Contains("slider CharacterXP = 120\n", game.Do("look"));
         Assert.Contains("Tom (???)", game.Do("look"));
         game.Do("tap Queen");
         Assert.Equal("Queen", Text(game, "Character"));

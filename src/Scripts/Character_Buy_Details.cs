@@ -50,7 +50,7 @@ public class Character_Buy_Details : MonoBehaviour
         Textboxes[3].text = Buying_Chara.Armor.ToString();
         Textboxes[4].text = (((Buying_Chara.ArmorLvl * 3) + 10)).ToString();
         Textboxes[5].text = "Lvl " + Buying_Chara.Level.ToString();
-        Textboxes[6].text = Buying_Chara.XP.ToString() + " / " + ((Buying_Chara.Level * 15) + 100).ToString();
+        Textboxes[6].text = Buying_Chara.XP.ToString() + " / " + ((Buying_Chara.Level * 15) + 115).ToString();
         Textboxes[7].text = Buying_Chara.Name.ToString();
 
         Textboxes[8].text = Convert_Money_Text(Buying_Chara.Cost_in_Shop[0]);
@@ -333,7 +333,7 @@ public class Character_Buy_Details : MonoBehaviour
     // Update Slider
     void Update_Slider()
     {
-        XP_Slider.maxValue = (Buying_Chara.Level * 15) + 100;
+        XP_Slider.maxValue = (Buying_Chara.Level * 15) + 115;
         XP_Slider.minValue = 0;
         XP_Slider.value = Buying_Chara.XP;
     }

@@ -59,7 +59,7 @@ public class Player_Stats_script : MonoBehaviour
         Textboxes[3].text = (FloorManager.instance.Active_Character().Armor - FloorManager.instance.Active_Character().ArmorLvl).ToString();
         Textboxes[4].text = "+" + (FloorManager.instance.Active_Character().ArmorLvl).ToString();
         Textboxes[5].text = "Lvl " + Floor_Mana_Ref.Active_Character().Level.ToString();
-        Textboxes[6].text = Floor_Mana_Ref.Active_Character().XP.ToString() + "/" + (Floor_Mana_Ref.Active_Character().Level * 15 + 100).ToString();
+        Textboxes[6].text = Floor_Mana_Ref.Active_Character().XP.ToString() + "/" + (Floor_Mana_Ref.Active_Character().Level * 15 + 115).ToString();
         Textboxes[7].text = FloorManager.instance.Active_Character().Name;
         Character_Img.sprite = Floor_Mana_Ref.Active_Character().Image;
         GemCount.text = FloorManager.instance.Share_Amount_LifeStones().ToString();
@@ -107,7 +107,7 @@ public class Player_Stats_script : MonoBehaviour
 
     void Update_Slider()
     {
-        XP_Slider.maxValue = Floor_Mana_Ref.Active_Character().Level * 15 + 100;
+        XP_Slider.maxValue = Floor_Mana_Ref.Active_Character().Level * 15 + 115;
         XP_Slider.minValue = 0;
         XP_Slider.value = Floor_Mana_Ref.Active_Character().XP;
     }

@@ -183,7 +183,7 @@ public class Character_Selection : MonoBehaviour
 
     private void Update_Slider()
     {
-        XP_Slider.maxValue = Level_Manager.GetComponent<FloorManager>().Active_Character().Level * 15 + 100;
+        XP_Slider.maxValue = Level_Manager.GetComponent<FloorManager>().Active_Character().Level * 15 + 115;
         XP_Slider.minValue = 0;
         XP_Slider.value = Level_Manager.GetComponent<FloorManager>().Active_Character().XP;
     }

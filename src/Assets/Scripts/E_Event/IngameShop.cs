@@ -58,7 +58,7 @@ public class IngameShop : MonoBehaviour
         }
 
         Slider_XP.minValue = 0;
-        Slider_XP.maxValue = (FloorManaRef.Active_Character().Level * 15) + 100;
+        Slider_XP.maxValue = (FloorManaRef.Active_Character().Level * 15) + 115;
         Slider_XP.value = FloorManaRef.Active_Character().XP;
 
         Img_Chara.GetComponent<Image>().sprite = FloorManaRef.Active_Character().Close_Up_Image;
