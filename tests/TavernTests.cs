@@ -185,6 +185,20 @@ public class TavernTests : GameTest
         Assert.Equal("Not enough money!", Text(game, "Message"));
         Assert.Equal("30", Text(game, "Rubies"));
         Assert.Equal(0, (int)Save["LifeStones"]);
+
+        // with the four slots full of bonfires a boost is not bought, and stays on sale
+        game = LaunchWith(save => save["_SavedRuby"] = 100);
+        game.Do("tap Shop");
+        game.Do("tap Boosts");
+        foreach (var ware in new[] { "Bonfire", "Bonfire", "Bonfire", "Bonfire", "Bonfire", "Bonfire", "Bonfire", "Bonfire", "XP Boost 1" })
+        {
+            game.Do("tap " + ware);
+            game.Wait(0.5f);
+            game.Do("tap BuyWithRubies");
+            game.Wait(0.5f);
+        }
+        Assert.Equal("20", Text(game, "Rubies"));
+        Assert.Contains("XP Boost 1 (XP Boost 1, 20, x1) ", game.Do("look"));
     }
 
     [Fact]

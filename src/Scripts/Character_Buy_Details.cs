@@ -46,7 +46,7 @@ public class Character_Buy_Details : MonoBehaviour
     {
         Textboxes[0].text = Buying_Chara.Health.ToString();
         Textboxes[1].text = Buying_Chara.Attack.ToString();
-        Textboxes[2].text = (((Buying_Chara.ArmorLvl * 4) + 10)).ToString();
+        Textboxes[2].text = (((Buying_Chara.AttackLvl * 4) + 10)).ToString();
         Textboxes[3].text = Buying_Chara.Armor.ToString();
         Textboxes[4].text = (((Buying_Chara.ArmorLvl * 3) + 10)).ToString();
         Textboxes[5].text = "Lvl " + Buying_Chara.Level.ToString();

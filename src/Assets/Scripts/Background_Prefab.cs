@@ -29,7 +29,7 @@ public class Background_Prefab : MonoBehaviour
 
         else if (Rand >= 45 && Rand < 55)           //Mountains River Left Position
         { if (UnityEngine.Random.Range(0, 2) == 1) { SizeImageCorrectly(LifeImage1, MountainRiver_Left, new Vector2(-200, -14)); } else { SizeImageCorrectly(LifeImage1, MountainRiver_LeftVillage, new Vector2(-173, -14)); } if (UnityEngine.Random.Range(0, 10) <= 3) { LifeImage2.gameObject.SetActive(false); return; } LifeImage2.gameObject.SetActive(true);
-          int Rand2 = UnityEngine.Random.Range(0, 3); if (Rand2 == 0) { SizeImageCorrectly(LifeImage2, Moutain_Trees, new Vector2(173, 20)); return; } if (Rand2 == 1) { SizeImageCorrectly(LifeImage2, Small_Village, new Vector2(173, 110)); return; } if (Rand2 == 2) { SizeImageCorrectly(LifeImage2, Town_Lake, new Vector2(65, -146)); return; } SizeImageCorrectly(LifeImage2, Town_Trees, new Vector2(65, -146)); }
+          int Rand2 = UnityEngine.Random.Range(0, 4); if (Rand2 == 0) { SizeImageCorrectly(LifeImage2, Moutain_Trees, new Vector2(173, 20)); return; } if (Rand2 == 1) { SizeImageCorrectly(LifeImage2, Small_Village, new Vector2(173, 110)); return; } if (Rand2 == 2) { SizeImageCorrectly(LifeImage2, Town_Lake, new Vector2(65, -146)); return; } SizeImageCorrectly(LifeImage2, Town_Trees, new Vector2(65, -146)); }
 
         else if (Rand >= 55 && Rand < 65)           //Mountains Right River Position
         { if (UnityEngine.Random.Range(0, 2) == 1) { SizeImageCorrectly(LifeImage1, MountainRiver_Right, new Vector2(199, -14)); } else { SizeImageCorrectly(LifeImage1, MountainRiver_RightVillage, new Vector2(224, -14)); } if (UnityEngine.Random.Range(0, 10) <= 3) { LifeImage2.gameObject.SetActive(false); return; } LifeImage2.gameObject.SetActive(true);

@@ -131,7 +131,8 @@ public class Character_Selection : MonoBehaviour
                 Different_TextBoxes[7].text = "LVL " + TomChara.Level.ToString();
 
                 Character_Img.sprite = TomChara.Image;
-                Update_Slider();
+                XP_Slider.maxValue = 999;
+                XP_Slider.value = TomChara.XP;
             }
 
         }

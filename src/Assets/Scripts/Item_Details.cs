@@ -156,14 +156,14 @@ public class Item_Details : MonoBehaviour
                             Floor_Script_Ref.Add_Item_To_List(Amount_on_Sale, Displayed_Item);
                             Floor_Script_Ref.Update_InGameRuby(Floor_Script_Ref.Share_InGameRuby() - Displayed_Item.Hard_Price * Amount_on_Sale);
                         }
+                        FloorManager.instance.DefaultSave();
+                        Item_SoldOut();
                     }
                     else
                     {
                         //The item was not added because there is no space in the inventory. Tell the player.
                         print("Not enough space");
                     }
-                    FloorManager.instance.DefaultSave();
-                    Item_SoldOut();
                     Close_Item();
                 }
                 else//Notify user the purchase is not possible
@@ -186,7 +186,7 @@ public class Item_Details : MonoBehaviour
         }
         else
         {
-            if (Floor_Script_Ref.ShareGold_or_Ruby(false) >= Displayed_Item.Hard_Price)
+            if (Floor_Script_Ref.ShareGold_or_Ruby(false) >= Displayed_Item.Hard_Price * Amount_on_Sale)
             {
                 if (Floor_Script_Ref.Verify_Inventory(Amount_on_Sale, Displayed_Item))
                 {
@@ -233,16 +233,16 @@ public class Item_Details : MonoBehaviour
                     else
                     {
                         Floor_Script_Ref.Add_Item_To_List(Amount_on_Sale, Displayed_Item);
-                        Floor_Script_Ref.Update_Gold_or_Ruby(false, Floor_Script_Ref.ShareGold_or_Ruby(false) - Displayed_Item.Hard_Price);
+                        Floor_Script_Ref.Update_Gold_or_Ruby(false, Floor_Script_Ref.ShareGold_or_Ruby(false) - Displayed_Item.Hard_Price * Amount_on_Sale);
                     }
+                    FloorManager.instance.DefaultSave();
+                    Item_SoldOut();
                 }
                 else
                 {
                     //The item was not added because there is no space in the inventory. Tell the player.
                     print("Not enough space");
                 }
-                FloorManager.instance.DefaultSave();
-                Item_SoldOut();
                 Close_Item();
             }
             else//Notify user the purchase is not possible

@@ -188,6 +188,7 @@ public class Items_Display : MonoBehaviour
             New_Item_Menu.GetComponent<Items_Display>().Item = Item;
             New_Item_Menu.GetComponent<Items_Display>().Sale_Amount = Sale_Amount;
             New_Item_Menu.GetComponent<Items_Display>().New_Item_Menu = New_Item_Menu;
+            New_Item_Menu.GetComponent<Items_Display>().OldItem = gameObject;
             New_Item_Menu.transform.localScale = new Vector3(0f, 0f, 0f);
             New_Item_Menu.GetComponent<Items_Display>().Scene_GO = Scene_GO;
 

@@ -18,7 +18,8 @@ public class Test_Level_name : MonoBehaviour
         {
             string TestName = "";
             bool NameisUnique = false;
-            while (NameisUnique == false && All_Names.Count < 3296)
+            int Tries = 0; // the ordinary names run out long before 3296, which counts the rarer ones too: stop when no new name turns up
+            while (NameisUnique == false && All_Names.Count < 3296 && Tries++ < 3296)
             {
                 NameisUnique = true;
                 TestName = CreateNewName();
@@ -27,7 +28,7 @@ public class Test_Level_name : MonoBehaviour
                     if (item == TestName) { NameisUnique = false; }
                 }
             }
-            if (All_Names.Count >= 3296) { print("All variables have been done"); }
+            if (All_Names.Count >= 3296 || NameisUnique == false) { print("All variables have been done"); }
             else
             {
                 NewName = TestName;

@@ -23,14 +23,14 @@ public class DungeonMapLine : MonoBehaviour
 
         Content = GameObject.Find("Content");
         selfindex = transform.GetSiblingIndex();
-        nextindex = (Content.transform.GetSiblingIndex()) + 1;
+        nextindex = selfindex + 1;
         selfpos = gameObject.transform.position;
         //get the position of the next child in the parent
-        if (selfindex < childcount)
+        if (nextindex < childcount)
         {
             nextpos = Content.transform.GetChild(nextindex).position;
         }
-        else if (selfindex == childcount)
+        else if (nextindex == childcount)
         {
             nextpos = selfpos;
         }

@@ -99,7 +99,7 @@ public class Dungeon_Prefab : MonoBehaviour
 
     public void ChooseDungeon_visuals()
     {
-        DungeonImg.sprite = DifferentDungeons[Random.Range(0,DifferentDungeons.Length -1)];
+        DungeonImg.sprite = DifferentDungeons[Random.Range(0,DifferentDungeons.Length)];
     }
 
     public void ChangeLine(int Current_Index)
