@@ -143,6 +143,7 @@ public class Game
     string Drag(string arg)
     {
         var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+        if (xy.Length < 2) return "drag X Y";
         var player = GameObject.FindGameObjectWithTag("Player");
         if (player == null || Camera.main == null) return "no player";
         Vector2 from = Camera.main.WorldToScreenPoint(player.transform.position);
@@ -157,6 +158,7 @@ public class Game
     string Slide(string arg)
     {
         var i = arg.LastIndexOf(' ');
+        if (i < 0) return "slide NAME VALUE";
         var slider = Screen.Find<Slider>(arg.Substring(0, i));
         if (slider == null) return "no slider " + arg.Substring(0, i);
         slider.value = float.Parse(arg.Substring(i + 1), CultureInfo.InvariantCulture);
