@@ -25,11 +25,6 @@ public class Game
     {
         if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
         Paced = paced;
-        // the device's locale: dates day first, as FloorManager.ConvertStringTime reads the saved boost times
-        var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-        culture.DateTimeFormat.ShortDatePattern = "dd/MM/yyyy";
-        culture.DateTimeFormat.LongTimePattern = "HH:mm:ss";
-        CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = culture;
         ResetStatics();
         Input.touches = new Touch[0];
         Assets.Load();

@@ -449,7 +449,10 @@ public class FloorManager : MonoBehaviour
             this.gameObject.GetComponent<Characters_Ref>().Jester.XP = SaveManager.Instance.LoadXp(3, Active_Character().XP);
             this.gameObject.GetComponent<Characters_Ref>().Jester.Max_Health = SaveManager.Instance.LoadMaxHp(3, Active_Character().Max_Health);
             CurrentDungeon_Unlocked = SaveManager.Instance.LoadDungeon(CurrentDungeon_Unlocked);
-            Active_Character_Static.Name = SaveManager.Instance.ActiveChara("");
+            if (SaveManager.Instance.ActiveChara("") != "") // else the default Adventurer above stays
+            {
+                Active_Character_Static.Name = SaveManager.Instance.ActiveChara("");
+            }
             // Verifying ActiveChara values
             if (Active_Character().Name == "Adventurer")
             {
@@ -755,9 +758,9 @@ public class FloorManager : MonoBehaviour
     }
     public void Update_InLoopGold(int NewValue)
     {
-        if (Gold_Boost_Active)
+        if (Gold_Boost_Active && NewValue > Gold)
         {
-            Gold = NewValue * 2;
+            Gold = Gold + (NewValue - Gold) * 2; // the boost doubles the new income only
         }
         else
         {
@@ -1052,7 +1055,10 @@ public class FloorManager : MonoBehaviour
         {
             if (item.Name == Artifacts_Inventory[Index * 2 - 1])
             {
-                Deactivate_Artifacts(item); // Remove the effect of artif afeter use and remove from inv
+                for (int j = int.Parse(Artifacts_Inventory[Index * 2 - 2]); j > 0; j--)
+                {
+                    Deactivate_Artifacts(item); // Remove the effect of artif afeter use and remove from inv
+                }
             }
         }
         Artifacts_Inventory.RemoveAt(Index * 2 - 2);
@@ -1145,7 +1151,8 @@ public class FloorManager : MonoBehaviour
         {
             if (Active_Character_Static.Attack + Boost < 0)
             {
-                Boost = -(Boost + Active_Character_Static.Attack);
+                Boost = -Active_Character_Static.Attack;
+                Active_Character_Static.Attack = 0;
             }
             else
             {
@@ -1164,7 +1171,8 @@ public class FloorManager : MonoBehaviour
         {
             if (Active_Character_Static.Armor + Boost < 0)
             {
-                Boost = -(Boost + Active_Character_Static.Armor);
+                Boost = -Active_Character_Static.Armor;
+                Active_Character_Static.Armor = 0;
             }
             else
             {
@@ -1216,9 +1224,9 @@ public class FloorManager : MonoBehaviour
             // 15 * n + 115
             if (Add_amount + Active_Character_Static.XP > (15 * (Active_Character_Static.Level) + 115))
             {
-                Active_Character_Static.XP = 15 * (Active_Character_Static.Level) + 115 - Add_amount + Active_Character_Static.XP;
+                Active_Character_Static.XP = Add_amount + Active_Character_Static.XP - (15 * (Active_Character_Static.Level) + 115); // what is left past this level
                 Level_Up();
-                Add_amount = Add_amount - (15 * (Active_Character_Static.Level) + 115);
+                Add_amount = Active_Character_Static.XP;
                 Active_Character_Static.XP = 0;
             }
             else
@@ -1532,17 +1540,16 @@ public class FloorManager : MonoBehaviour
         }
         else if (Artifact_Used.Code == "A-001")
         {
-            Bonus_Health = Bonus_Health + 20;
             Update_MaxHealth(20, false);
         }
         else if (Artifact_Used.Code == "Evil-008")
         {
-            Update_AttackDefence(-10, true, false);
-            Update_AttackDefence(10, false, false);
+            Update_AttackDefence(-(int)(0.05f * Active_Character().Attack), true, false);
+            Update_AttackDefence((int)(0.05f * Active_Character().Armor), false, false);
         }
         else if (Artifact_Used.Code == "A-010")
         {
-            Update_AttackDefence(-7, true, true);
+            Update_AttackDefence(-(int)(0.03f * Active_Character().Attack), true, false);
         }
         else if (Artifact_Used.Code == "A-016")
         {
@@ -1554,7 +1561,7 @@ public class FloorManager : MonoBehaviour
         }
         else if (Artifact_Used.Code == "Q-005")
         {
-            Bonus_Health -= 10;
+            Update_MaxHealth(-7, false);
         }
         else if (Artifact_Used.Code == "G-005")
         {
@@ -1586,7 +1593,7 @@ public class FloorManager : MonoBehaviour
         }
         else if (Artifact_Used.Code == "J-001")
         {
-            Flee_Active -= 10;
+            Flee_Active -= 2;
         }
         else if (Artifact_Used.Code == "G-001")
         {
@@ -1971,9 +1978,9 @@ public class FloorManager : MonoBehaviour
         SaveManager.Instance.CharaMaxHp[3] = this.gameObject.GetComponent<Characters_Ref>().Jester.Max_Health;
 
         // Save for Player prefs when app closes
-        SaveManager.Instance.TimeXPBoost = XP_Boost_timeleft.ToString();
-        SaveManager.Instance.TimeGoldBoost = Gold_Boost_timeleft.ToString();
-        SaveManager.Instance.TimeLuckBoost = Luck_Boost_timeleft.ToString();
+        SaveManager.Instance.TimeXPBoost = XP_Boost_timeleft.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture); // as ConvertStringTime reads it
+        SaveManager.Instance.TimeGoldBoost = Gold_Boost_timeleft.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        SaveManager.Instance.TimeLuckBoost = Luck_Boost_timeleft.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         SaveManager.Instance.PositionInMap = Position_DungeonMap;
         SaveManager.Instance.Tom_Shards = Tom_Pieces;
         SaveManager.Instance.FirstGame = FirstGame;

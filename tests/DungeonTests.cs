@@ -126,8 +126,27 @@ public class FloorRuleTests : DungeonTest
             Assert.Equal(hp - 2 * (30 - 23), HP(game));
             Assert.Equal(25, Number(game, "Gold"));
             Assert.Equal("2", Text(game, "Level"));
+            Assert.Contains("slider XP = 15\n", game.Do("look")); // 125 + 20 XP, past the 130 of level 1
             return true;
         });
+
+        // a gold boost doubles what each kill or pickup brings, not the gold already held
+        var tomorrow = DateTime.Now.AddDays(1).ToString("dd/MM/yyyy HH:mm:ss");
+        FirstSeed(save => { save["CharacterAtk"][0] = 400; save["GoldBoost"] = true; save["TimeGoldBoost"] = tomorrow; }, game =>
+        {
+            var gains = new System.Collections.Generic.List<int>();
+            int gold = 0;
+            Bot.Explore(game, look =>
+            {
+                int now = int.Parse(look.Split('\n').First(l => l.StartsWith("Gold: ")).Substring(6));
+                if (now != gold) gains.Add(now - gold);
+                gold = now;
+                return gains.Skip(1).Any(gain => gain != 2 * 30);
+            });
+            if (!gains.Skip(1).Any(gain => gain != 2 * 30)) return false; // no pickup once gold was held
+            Assert.All(gains, gain => Assert.Contains(gain, new[] { 2 * 30, 2 * 72 })); // a kill's 25 and a pouch's 60, each times 1.2, doubled
+            return true;
+        }, from: 13);
     }
 
     [Fact]
@@ -203,6 +222,45 @@ public class RunTests : DungeonTest
         Assert.True(Die(game));
         Assert.Equal("0 remaining", Text(game, "LifeStonesLeft"));
         Assert.DoesNotContain("UseLifeStone", game.Do("look"));
+    }
+
+    /// <summary>Max health less what the levels gave, attack and armour, as the stats window shows them.</summary>
+    static (int, string, string) Stats(Game game, int healthALevel)
+    {
+        game.Do("tap Stats");
+        game.Wait(0.5f);
+        var stats = (int.Parse(Text(game, "StatsHealth").Split(" / ")[1]) - healthALevel * int.Parse(Text(game, "StatsLevel").Substring(4)), Text(game, "StatsAttack"), Text(game, "StatsArmor"));
+        game.Do("tap CloseStats");
+        game.Wait(0.5f);
+        return stats;
+    }
+
+    [Fact]
+    public void TheBrokenMirrorTakesAWholeArtifactWithAllItsEffect()
+    {
+        foreach (var (character, artifact, from, healthALevel) in new[] { ("Adventurer", "Cursed Heart", 41, 8), ("Adventurer", "Evil Pact", 66, 8), ("Queen", "Knight's Sword", 12, 7) })
+        {
+            int maxHealth = 0;
+            var game = FirstSeed(save => { save["Queen"] = true; save["ActiveCharacter"] = character; save["CharacterAtk"][0] = 300; save["CharacterAtk"][2] = 400; save["CharaMaxHp"][0] = 60; save["CharacterDef"][0] = 0; save["CharacterDef"][2] = 0; }, g =>
+            {
+                var before = Stats(g, healthALevel);
+                if (!ChooseArtifact(g, artifact) || !ChooseArtifact(g, "Broken Mirror")) return false;
+                g.Do("tap Stats");
+                g.Wait(0.5f);
+                if (g.Do("look").Contains("ArtifactName: " + artifact)) return false; // the mirror took itself
+                g.Do("tap CloseStats");
+                g.Wait(0.5f);
+                Assert.Equal(before, Stats(g, healthALevel));
+                maxHealth = before.Item1;
+                return Die(g);
+            }, from);
+
+            // nor does the run's end take more than the artifact gave
+            game.Do("tap ReturnToTavern");
+            game.Wait(0.5f);
+            game.Do("tap Characters");
+            Assert.Equal(maxHealth, int.Parse(Text(game, "Health")) - healthALevel * Number(game, "Level"));
+        }
     }
 
     [Fact]

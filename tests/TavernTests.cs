@@ -186,6 +186,12 @@ public class TavernTests : GameTest
         Assert.Equal("30", Text(game, "Rubies"));
         Assert.Equal(0, (int)Save["LifeStones"]);
 
+        // the boosts' end times are saved in the form the next start reads, whatever the device's locale
+        game = Launch();
+        game.Do("tap Shop");
+        Assert.Equal("XP boost", Text(game, "XPBoostText"));
+        Assert.Equal("Gold boost", Text(game, "GoldBoostText"));
+
         // with the four slots full of bonfires a boost is not bought, and stays on sale
         game = LaunchWith(save => save["_SavedRuby"] = 100);
         game.Do("tap Shop");

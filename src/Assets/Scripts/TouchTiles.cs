@@ -141,8 +141,8 @@ public class TouchTiles : MonoBehaviour
                     FingerDown = false;
                 }
 
-                // Horizontal Swipes here
-                if (Input.touches[0].position.x >= StartPos.x + DistToDetect)
+                // Horizontal Swipes here, when the swipe was not vertical
+                else if (Input.touches[0].position.x >= StartPos.x + DistToDetect)
                 {
                     InitializePlayer.instance.LookRight();
                     Swipe(Right_Tile);
@@ -300,7 +300,7 @@ public class TouchTiles : MonoBehaviour
                         Item itemdata = hitData.transform.gameObject.GetComponent<Items_Display_InDungeon>().item;
                         if (FloorManager.instance.ShareGold_Boost())
                         {
-                            FloorMana_Ref.Update_InLoopGold((int)((FloorMana_Ref.Share_InLoop_Gold() + 60 * FloorMana_Ref.Share_GoldCard_Boost()) * 1.2f));
+                            FloorMana_Ref.Update_InLoopGold((int)(FloorMana_Ref.Share_InLoop_Gold() + 60 * FloorMana_Ref.Share_GoldCard_Boost() * 1.2f));
                         }
                         else
                         {
@@ -484,7 +484,7 @@ public class TouchTiles : MonoBehaviour
 
             if (Random.Range(1, 101) <= FloorMana_Ref.Share_DoubleAttack_Chance())
             {
-                int DmgDealt = (int)(FloorMana_Ref.Active_Character().Attack + (FloorMana_Ref.Share_BonusMoliereAttack()) * 0.8f);
+                int DmgDealt = (int)((FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusMoliereAttack()) * 0.8f);
                 StartCoroutine(Activate_Trap(player, enemyhit, DmgDealt));
             }
 
@@ -669,7 +669,7 @@ public class TouchTiles : MonoBehaviour
             {
                 ChangeColorEnemy(enemy.transform.GetChild(1).gameObject, Color.white);
             }
-            CheckIfEnemyKilled(enemy, player, false, false);
+            if (enemy.enemy.HP > 0) CheckIfEnemyKilled(enemy, player, false, false); // a kill meanwhile is counted by the attack or bomb that made it
             yield return null;
         }
     }
@@ -722,7 +722,7 @@ public class TouchTiles : MonoBehaviour
                         if (TileTags[Rand] == "Enemy")
                         {
                             Un_Lock_Tiles(false, hitData.transform);
-                            hitData.transform.gameObject.transform.position -= new Vector3(0, 0, 0.2f);
+                            Tile.position -= new Vector3(0, 0, 0.2f);
                         }
                     }
                 }
@@ -851,21 +851,21 @@ public class TouchTiles : MonoBehaviour
 
         float rate = 1.0f / T;
 
-        while (elapsed < T)
+        while (elapsed < 1.0f)
         {
 
             elapsed += Time.deltaTime * rate;
-            CinemachineShake.m_AmplitudeGain = Mathf.Lerp(A, B, elapsed / T);
+            CinemachineShake.m_AmplitudeGain = Mathf.Lerp(A, B, elapsed);
 
 
             yield return null;
         }
         elapsed = 0;
-        while (elapsed < T)
+        while (elapsed < 1.0f)
         {
 
             elapsed += Time.deltaTime * rate;
-            CinemachineShake.m_AmplitudeGain = Mathf.Lerp(B, C, elapsed / T);
+            CinemachineShake.m_AmplitudeGain = Mathf.Lerp(B, C, elapsed);
 
 
             yield return null;
