@@ -58,18 +58,18 @@ public class Targets_Script : MonoBehaviour
     {
         var elapsedTime = 0f;
 
-        while (elapsedTime < T)
+        while (elapsedTime < 1f)
         {
             elapsedTime += Time.deltaTime * (1f / T);
-            gameObject.transform.localScale = Vector3.Lerp(A, B, elapsedTime / T);
+            gameObject.transform.localScale = Vector3.Lerp(A, B, elapsedTime);
             yield return null;
         }
 
         elapsedTime = 0f;
-        while (elapsedTime < T)
+        while (elapsedTime < 1f)
         {
             elapsedTime += Time.deltaTime * (1f / T);
-            gameObject.transform.localScale = Vector3.Lerp(B, C, elapsedTime / T);
+            gameObject.transform.localScale = Vector3.Lerp(B, C, elapsedTime);
             yield return null;
         }
 

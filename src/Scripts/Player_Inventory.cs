@@ -98,6 +98,8 @@ public class Player_Inventory : MonoBehaviour
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[6];
             Object_Clone.GetComponent<Small_inventory>().Quantity = Amount;
+            Object_Clone.GetComponent<Small_inventory>().Floor_Mana_Ref = Floor_Manager_Ref;
+            Object_Clone.GetComponent<Small_inventory>().Index = Index;
         }
         else if (ItemName == Item_List[7].Name)
         {

@@ -51,7 +51,7 @@ public class InitializeEnemy : MonoBehaviour
 
     public void Die() 
     {
-        var NewRot = new Quaternion(gameObject.transform.rotation.x, gameObject.transform.rotation.y + 180f, gameObject.transform.rotation.z, gameObject.transform.rotation.w);
+        var NewRot = gameObject.transform.rotation * Quaternion.Euler(0, 180f, 0);
         var NewPos = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z - 2);
 
         Instantiate(DeathParticle, NewPos, NewRot);

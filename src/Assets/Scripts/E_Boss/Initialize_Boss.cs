@@ -97,18 +97,18 @@ public class Initialize_Boss : MonoBehaviour
         var elapsed = 0f;
         var rate = 1/T;
 
-        while(elapsed < T)
+        while(elapsed < 1f)
         {
             elapsed += Time.deltaTime * rate;
-            CinemachineShake.m_AmplitudeGain =  Mathf.Lerp(A,B,elapsed/T);
+            CinemachineShake.m_AmplitudeGain =  Mathf.Lerp(A,B,elapsed);
             yield return null;
         }
 
          elapsed = 0f;
-        while(elapsed < T)
+        while(elapsed < 1f)
         {
             elapsed += Time.deltaTime * rate;
-            CinemachineShake.m_AmplitudeGain =  Mathf.Lerp(B,C,elapsed/T);
+            CinemachineShake.m_AmplitudeGain =  Mathf.Lerp(B,C,elapsed);
             yield return null;
         }
 
