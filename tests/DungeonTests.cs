@@ -136,14 +136,15 @@ public class FloorRuleTests : DungeonTest
         {
             var gains = new System.Collections.Generic.List<int>();
             int gold = 0;
+            bool PickedUpWithGoldHeld() { return gains.Skip(1).Any(gain => gain != 2 * 30); }
             Bot.Explore(game, look =>
             {
-                int now = int.Parse(look.Split('\n').First(l => l.StartsWith("Gold: ")).Substring(6));
+                int now = Number(game, "Gold");
                 if (now != gold) gains.Add(now - gold);
                 gold = now;
-                return gains.Skip(1).Any(gain => gain != 2 * 30);
+                return PickedUpWithGoldHeld();
             });
-            if (!gains.Skip(1).Any(gain => gain != 2 * 30)) return false; // no pickup once gold was held
+            if (!PickedUpWithGoldHeld()) return false;
             Assert.All(gains, gain => Assert.Contains(gain, new[] { 2 * 30, 2 * 72 })); // a kill's 25 and a pouch's 60, each times 1.2, doubled
             return true;
         }, from: 13);
