@@ -40,7 +40,7 @@ public class Artifact_Display : MonoBehaviour
 
     public IEnumerator Scale_Item(GameObject Object, Vector3 a, Vector3 b, float time, float Speed, bool Backwards)
     {
-        float i = ((float)0);
+        float i = 0f;
         float rate = (1f / time) * Speed;
 
         while (i < 1)

@@ -108,8 +108,8 @@ public class Character_Buy_Details : MonoBehaviour
     public void CloseBuy_Character()
     {
         Background_Img.SetActive(false);
-        StartCoroutine(Scale_Item(base.gameObject, new Vector3(0, 0, 0), new Vector3(1, 1, 1), .3f, 1, true));
-        StartCoroutine(WaitToDestroy(0.3f, base.gameObject));
+        StartCoroutine(Scale_Item(gameObject, new Vector3(0, 0, 0), new Vector3(1, 1, 1), .3f, 1, true));
+        StartCoroutine(WaitToDestroy(0.3f, gameObject));
     }
 
     public System.Collections.IEnumerator Scale_Item(GameObject Object, Vector3 a, Vector3 b, float time, float Speed, bool Backwards)

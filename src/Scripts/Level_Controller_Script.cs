@@ -51,29 +51,29 @@ public class Level_Controller_Script : MonoBehaviour
         }
         else if (Amount > 999.0f && Amount <= 999999.0f)
         {
-            Amount = Mathf.Round((float)(Amount / 1000.0f));
+            Amount = Mathf.Round(Amount / 1000.0f);
             Final_Text = Amount.ToString() + "K";
         }
         else if (Amount > 999999.0f && Amount <= 1000000000.0f)
         {
 
-            Amount = Mathf.Round((float)(Amount / 1000000.0f));
+            Amount = Mathf.Round(Amount / 1000000.0f);
             Final_Text = Amount.ToString() + "M";
         }
         else if (Amount > 1000000000.0f && Amount <= 1000000000000.0f)
         {
 
-            Amount = Mathf.Round((float)(Amount / 1000000000.0f));
+            Amount = Mathf.Round(Amount / 1000000000.0f);
             Final_Text = Amount.ToString() + "B";
         }
         else if (Amount > 1000000000000.0f && Amount <= 1000000000000000.0f)
         {
-            Amount = Mathf.Round((float)(Amount / 1000000000000.0f));
+            Amount = Mathf.Round(Amount / 1000000000000.0f);
             Final_Text = Amount.ToString() + "T";
         }
         else if (Amount > 1000000000000000.0f && Amount <= 1000000000000000000.0f)
         {
-            Amount = Mathf.Round((float)(Amount / 1000000000000000.0f));
+            Amount = Mathf.Round(Amount / 1000000000000000.0f);
             Final_Text = Amount.ToString() + "Q";
         }
 

@@ -27,7 +27,7 @@ public class Player_Inventory : MonoBehaviour
     {
         if (ItemName == Item_List[0].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[0];
@@ -38,7 +38,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[1].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[1];
@@ -49,7 +49,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[2].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[2];
@@ -60,7 +60,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[3].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[3];
@@ -71,7 +71,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[4].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[4];
@@ -82,7 +82,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[5].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[5];
@@ -93,7 +93,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[6].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[6];
@@ -103,7 +103,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[7].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[7];
@@ -114,7 +114,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[8].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[8];
@@ -125,7 +125,7 @@ public class Player_Inventory : MonoBehaviour
         }
         else if (ItemName == Item_List[9].Name)
         {
-            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform) as GameObject;
+            GameObject Object_Clone = Instantiate(Small_Inven_Item, transform);
             Object_Clone.transform.SetParent(Parent_Box.transform);
             Object_Clone.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             Object_Clone.GetComponent<Small_inventory>().Item_Disp = Item_List[9];

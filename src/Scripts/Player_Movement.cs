@@ -146,7 +146,7 @@ public class Player_Movement : MonoBehaviour
                 Vector3 Target_Spawn = new Vector3(Random.Range(-2f, 1f), Random.Range(2.4f, 3f), -0.6f);
                 if (CanspawnHere(Target_Spawn))
                 {
-                    GameObject Clone_Target = Instantiate(Targets, Target_Spawn, Quaternion.Euler(0, 0, 0)) as GameObject;
+                    GameObject Clone_Target = Instantiate(Targets, Target_Spawn, Quaternion.Euler(0, 0, 0));
                     Clone_Target.transform.SetParent(Parent_Targets.transform);
                     Clone_Target.GetComponent<Targets_Script>().Determine_Difficulty(Difficulty);
                     Clone_Target.GetComponent<Targets_Script>().Player_Ref = Player;
@@ -181,7 +181,7 @@ public class Player_Movement : MonoBehaviour
                 Vector3 Lance_Spawn = Determine_Lance_Spawn();
                 if (CanSpawnHereLance(Lance_Spawn))
                 {
-                    GameObject Clone_Lance = Instantiate(Lance, Lance_Spawn, Quaternion.Euler(0, 0, 0)) as GameObject;
+                    GameObject Clone_Lance = Instantiate(Lance, Lance_Spawn, Quaternion.Euler(0, 0, 0));
                     Clone_Lance.transform.SetParent(Lance_Parent.transform);
                     Clone_Lance.GetComponent<Lance_Script>().Player = gameObject;
                     Clone_Lance.GetComponent<Lance_Script>().BossRef = Boss_Ref;

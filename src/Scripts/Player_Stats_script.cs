@@ -98,7 +98,7 @@ public class Player_Stats_script : MonoBehaviour
     {
         
         Artifact_Parents.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,145 *  Objects_Artifacts.Count - 10);
-        GameObject Clone_item = Instantiate(Artifact_Individuals, new Vector3(0, 0, 0), Quaternion.Euler(0,0,0)) as GameObject;
+        GameObject Clone_item = Instantiate(Artifact_Individuals, new Vector3(0, 0, 0), Quaternion.Euler(0,0,0));
         Clone_item.transform.SetParent(Artifact_Parents.transform);
         Clone_item.transform.localScale = new Vector3(1, 1, 1);
         Clone_item.GetComponent<Artif_Chara_Description>().Displayed_Artifact = New_Arti;

@@ -177,7 +177,7 @@ public class TouchTiles : MonoBehaviour
                 (Camera.main.WorldToScreenPoint(Tile)));
 
 
-        if ((bool)hitData) //If what's above the tile isn't empty
+        if (hitData) //If what's above the tile isn't empty
         {
             if (hitData.transform.gameObject.tag == "Uncover")
             {
