@@ -1691,13 +1691,13 @@ public class FloorManager : MonoBehaviour
         {
             Active_Character_Static.Health = Active_Character_Static.Health + (int)(5 * (Consumable_Boosts + Healing_Boost));
             Update_MaxHealth((int)(5 * (Consumable_Boosts + Healing_Boost)), false);
-            Instantiate(CupcakeParticle, (player.transform.position + new Vector3(0f, 0f, -0.1f)), Quaternion.Euler(-90, 180, 0)); ;
+            Instantiate(CupcakeParticle, (player.transform.position + new Vector3(0f, 0f, -0.1f)), Quaternion.Euler(-90, 180, 0));
             Audio.PlayOneShot(ItemSound);
         }
         else if (UsedItem.Code == "003") // Berserkler Potion
         {
             Update_AttackDefence((int)(0.07f * Active_Character().Attack * Consumable_Boosts), true, true);
-            Instantiate(BerzerkParticle, (player.transform.position + new Vector3(0f, 0f, -0.1f)), Quaternion.Euler(-90, 180, 0)); ;
+            Instantiate(BerzerkParticle, (player.transform.position + new Vector3(0f, 0f, -0.1f)), Quaternion.Euler(-90, 180, 0));
             Audio.PlayOneShot(ItemSound);
         }
         else if (UsedItem.Code == "004") // Bonfire
@@ -1710,7 +1710,7 @@ public class FloorManager : MonoBehaviour
             if (SceneManager.GetActiveScene().name == "Basic_Scene")
             {
                 TouchTiles_Ref.Reveal_Random_Type_Tile();
-                Instantiate(ClearSightParticle, (player.transform.position + new Vector3(0f, 0f, -0.1f)), Quaternion.Euler(-90, 180, 0)); ;
+                Instantiate(ClearSightParticle, (player.transform.position + new Vector3(0f, 0f, -0.1f)), Quaternion.Euler(-90, 180, 0));
                 Audio.PlayOneShot(ItemSound);
             }
         }
@@ -1786,8 +1786,7 @@ public class FloorManager : MonoBehaviour
 
         while (true)
         {
-            Color temporary = Object.color;
-            switch (temporary.a.ToString())
+            switch (Object.color.a.ToString())
             {
                 case "0":
                     Object.color = new Color(Object.color.r, Object.color.g, Object.color.b, 1f);

@@ -297,7 +297,6 @@ public class TouchTiles : MonoBehaviour
                     if (hitData.transform.gameObject.GetComponent<Items_Display_InDungeon>().item.Code == "Money")
                     {
                         Audio.PlayOneShot(PickMoney);
-                        Item itemdata = hitData.transform.gameObject.GetComponent<Items_Display_InDungeon>().item;
                         if (FloorManager.instance.ShareGold_Boost())
                         {
                             FloorMana_Ref.Update_InLoopGold((int)(FloorMana_Ref.Share_InLoop_Gold() + 60 * FloorMana_Ref.Share_GoldCard_Boost() * 1.2f));
@@ -1019,7 +1018,7 @@ public class TouchTiles : MonoBehaviour
         if (FloorManager.instance.Active_Character().Name == "Adventurer")
         {
             yield return new WaitForSeconds(0.44f / CombatSpeed);
-            GameObject Slash = Instantiate(AdventurerSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -2), player.transform.rotation);
+            Instantiate(AdventurerSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -2), player.transform.rotation);
             DealDmgToEnemy(enemyhit, DmgDealt);
             StartCoroutine(ChangeColor(enemyhit.Artwork, enemyhit, player));
             yield return new WaitForSeconds(0.07f / CombatSpeed);
@@ -1027,7 +1026,7 @@ public class TouchTiles : MonoBehaviour
         else if (FloorManager.instance.Active_Character().Name == "Gold Seeker")
         {
             yield return new WaitForSeconds(0.683f / CombatSpeed);
-            GameObject Slash = Instantiate(GoldSeekerSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -1), player.transform.rotation);
+            Instantiate(GoldSeekerSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -1), player.transform.rotation);
             DealDmgToEnemy(enemyhit, DmgDealt);
             StartCoroutine(ChangeColor(enemyhit.Artwork, enemyhit, player));
             yield return new WaitForSeconds(0.1f / CombatSpeed);
@@ -1035,7 +1034,7 @@ public class TouchTiles : MonoBehaviour
         else if (FloorManager.instance.Active_Character().Name == "Queen")
         {
             yield return new WaitForSeconds(0.2f / CombatSpeed);
-            GameObject Slash = Instantiate(QueenSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -1), player.transform.rotation);
+            Instantiate(QueenSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -1), player.transform.rotation);
             DealDmgToEnemy(enemyhit, DmgDealt);
             StartCoroutine(ChangeColor(enemyhit.Artwork, enemyhit, player));
             yield return new WaitForSeconds(0.07f / CombatSpeed);
@@ -1043,7 +1042,7 @@ public class TouchTiles : MonoBehaviour
         else if (FloorManager.instance.Active_Character().Name == "Jester")
         {
             yield return new WaitForSeconds(0.35f / CombatSpeed);
-            GameObject Slash = Instantiate(JesterSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -1), player.transform.rotation);
+            Instantiate(JesterSlash, enemyhit.transform.position + new Vector3(-0.75f, 0.6f, -1), player.transform.rotation);
             DealDmgToEnemy(enemyhit, DmgDealt);
             StartCoroutine(ChangeColor(enemyhit.Artwork, enemyhit, player));
             yield return new WaitForSeconds(0.05f / CombatSpeed);

@@ -51,8 +51,7 @@ public class FloorInitializer : MonoBehaviour
                 x = i - 22;
             }
 
-            Vector3 temp = new Vector3(x, y, 0.1f);
-            FloorPos[i] = temp;
+            FloorPos[i] = new Vector3(x, y, 0.1f);
         }
 
         PlayerInstantiate();
