@@ -79,10 +79,10 @@ public class Player_Movement : MonoBehaviour
             {
                 var touch = Input.GetTouch(0);
                 Vector2 Pos = Physics2D.GetRayIntersection(Camera.main.ScreenPointToRay(touch.position)).point;
-                var foo = Physics2D.GetRayIntersection(Camera.main.ScreenPointToRay(touch.position), Mathf.Infinity);
-                if (foo)
+                var hitData = Physics2D.GetRayIntersection(Camera.main.ScreenPointToRay(touch.position), Mathf.Infinity);
+                if (hitData)
                 {
-                    if (foo.transform.gameObject.tag == "Player" || foo.transform.gameObject.tag == "TouchSoftZone")
+                    if (hitData.transform.gameObject.tag == "Player" || hitData.transform.gameObject.tag == "TouchSoftZone")
                     {
                         IsOnPlayer = true;
                     }
@@ -91,7 +91,7 @@ public class Player_Movement : MonoBehaviour
                 switch (touch.phase)
                 {
                     case TouchPhase.Began:
-                        if (foo)
+                        if (hitData)
                         {
                             if (IsOnPlayer)
                             {
@@ -120,12 +120,12 @@ public class Player_Movement : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(0, -1.55f, -0.1f), 2 * Time.deltaTime);
             if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began)
             {
-                var foo = Physics2D.GetRayIntersection(Camera.main.ScreenPointToRay(Input.touches[0].position));
-                if (foo)
+                var hitData = Physics2D.GetRayIntersection(Camera.main.ScreenPointToRay(Input.touches[0].position));
+                if (hitData)
                 {
-                    if (foo.transform.gameObject.tag == "Target")
+                    if (hitData.transform.gameObject.tag == "Target")
                     {
-                        foo.transform.gameObject.GetComponent<Targets_Script>().Target_Hit();
+                        hitData.transform.gameObject.GetComponent<Targets_Script>().Target_Hit();
                         Boss_Ref.GetComponent<Initialize_Boss>().Boss_HP_Slider.value -= Player_Damage;
                         StartCoroutine(CameraShake(CurrentShake, 1.5f, 0, 0.5f));
                     }
@@ -138,8 +138,8 @@ public class Player_Movement : MonoBehaviour
     private IEnumerator Spawn_Target(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        int Nyan = 0;
-        while (Nyan == 0)
+        int Done = 0;
+        while (Done == 0)
         {
             if (Targets_spawned < Target_Quantity)
             {
@@ -152,14 +152,14 @@ public class Player_Movement : MonoBehaviour
                     Clone_Target.GetComponent<Targets_Script>().Player_Ref = Player;
                     colliders.Add(Clone_Target.GetComponent<CircleCollider2D>());
                     Targets_spawned++;
-                    Nyan = 1;
+                    Done = 1;
                     StartCoroutine(Spawn_Target(target_spawn_rate));
                 }
 
             }
             else
             {
-                Nyan = 1;
+                Done = 1;
                 Combat_State = 0;
                 colliders.Clear();
                 Lances_Spawned = 0;
@@ -173,8 +173,8 @@ public class Player_Movement : MonoBehaviour
     private IEnumerator Spawn_Lance(float WaitTime)
     {
         yield return new WaitForSeconds(WaitTime);
-        int Nyan = 0;
-        while (Nyan == 0)
+        int Done = 0;
+        while (Done == 0)
         {
             if (Lances_Spawned < 7)
             {
@@ -186,13 +186,13 @@ public class Player_Movement : MonoBehaviour
                     Clone_Lance.GetComponent<Lance_Script>().Player = gameObject;
                     Clone_Lance.GetComponent<Lance_Script>().BossRef = Boss_Ref;
                     Lances_Spawned++;
-                    Nyan = 1;
+                    Done = 1;
                     StartCoroutine(Spawn_Lance(Lance_Spawn_Rate));
                 }
             }
             else
             {
-                Nyan = 1;
+                Done = 1;
                 StartCoroutine(Timer_Left(3f));
             }
         }
