@@ -282,7 +282,7 @@ public class FloorManager : MonoBehaviour
         return Misere_Gold;
     }
     // Bonus Attack Gold
-    public int Share_BonusMoliereAttack()
+    public int Share_BonusAttackGold()
     {
         return BonusAttackGold;
     }

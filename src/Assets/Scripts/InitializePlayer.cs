@@ -80,37 +80,37 @@ public class InitializePlayer : MonoBehaviour
     }
 
     public void ChangeColor(Color NewColor) {
-        int Proba = 0;
+        int CharaIndex = 0;
         if (SceneManager.GetActiveScene().name == "Basic_Scene") {
-            Proba = 0;
+            CharaIndex = 0;
         } else if (SceneManager.GetActiveScene().name == "Boss_Battle") {
-            Proba = 1;
+            CharaIndex = 1;
         }
 
         if (Floor_Mana_Ref.Active_Character().Name == "Adventurer") {
-            gameObject.transform.GetChild(Proba).GetChild(5).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(6).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(7).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(8).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(9).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(10).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(11).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(12).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(5).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(6).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(7).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(8).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(9).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(10).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(11).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(12).GetComponent<SpriteRenderer>().color = NewColor;
         } else if (Floor_Mana_Ref.Active_Character().Name == "Gold Seeker" || Floor_Mana_Ref.Active_Character().Name == "Jester") {
-            gameObject.transform.GetChild(Proba).GetChild(5).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(6).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(7).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(8).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(9).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(10).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(11).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(5).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(6).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(7).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(8).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(9).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(10).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(11).GetComponent<SpriteRenderer>().color = NewColor;
         } else {
-            gameObject.transform.GetChild(Proba).GetChild(5).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(6).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(7).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(8).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(9).GetComponent<SpriteRenderer>().color = NewColor;
-            gameObject.transform.GetChild(Proba).GetChild(10).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(5).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(6).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(7).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(8).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(9).GetComponent<SpriteRenderer>().color = NewColor;
+            gameObject.transform.GetChild(CharaIndex).GetChild(10).GetComponent<SpriteRenderer>().color = NewColor;
         }
     }
 

@@ -459,14 +459,14 @@ public class TouchTiles : MonoBehaviour
 
         if (FloorManager.instance.Share_Decree_Execute() && Random.Range(1, 101) >= 93)
         {
-            StartCoroutine(Activate_Trap(player, enemyhit, 0));
+            StartCoroutine(Strike_Enemy(player, enemyhit, 0));
             CheckIfEnemyKilled(enemyhit, player, true, false);
         }
 
         // Flee first, if unsuccessful, normal/multihit attack
         if (FloorMana_Ref.Share_Flee_Active() > 0 && (enemyhit.enemy.HP > 0 && Random.Range(1, 101) <= FloorMana_Ref.Share_Flee_Active()))
         {
-            StartCoroutine(Activate_Trap(player, enemyhit, 0));
+            StartCoroutine(Strike_Enemy(player, enemyhit, 0));
             CheckIfEnemyKilled(enemyhit, player, false, true);
         }
 
@@ -475,22 +475,22 @@ public class TouchTiles : MonoBehaviour
         {
             if (FloorMana_Ref.Share_DoubleStarter() && DoOnce && enemyhit.enemy.HP > 0)
             {
-                int DmgDealt = (int)((FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusMoliereAttack()) * 0.5f);
-                StartCoroutine(Activate_Trap(player, enemyhit, DmgDealt));
+                int DmgDealt = (int)((FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusAttackGold()) * 0.5f);
+                StartCoroutine(Strike_Enemy(player, enemyhit, DmgDealt));
                 DoOnce = false;
                 yield return new WaitForSeconds(DetermineAnimationDelay() / CombatSpeed);
             }
 
             if (Random.Range(1, 101) <= FloorMana_Ref.Share_DoubleAttack_Chance())
             {
-                int DmgDealt = (int)((FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusMoliereAttack()) * 0.8f);
-                StartCoroutine(Activate_Trap(player, enemyhit, DmgDealt));
+                int DmgDealt = (int)((FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusAttackGold()) * 0.8f);
+                StartCoroutine(Strike_Enemy(player, enemyhit, DmgDealt));
             }
 
             // Regular attack if the player isnt dead
 
-            int AttackDamage = (FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusMoliereAttack());
-            StartCoroutine(Activate_Trap(player, enemyhit, AttackDamage));
+            int AttackDamage = (FloorMana_Ref.Active_Character().Attack + FloorMana_Ref.Share_BonusAttackGold());
+            StartCoroutine(Strike_Enemy(player, enemyhit, AttackDamage));
             yield return new WaitForSeconds(DetermineAnimationDelay() / CombatSpeed);
             // After the attack, the enemy can kill you if it still has HP
 
@@ -1011,7 +1011,7 @@ public class TouchTiles : MonoBehaviour
         return Door;
     }
 
-    IEnumerator Activate_Trap(InitializePlayer player, InitializeEnemy enemyhit, int DmgDealt)
+    IEnumerator Strike_Enemy(InitializePlayer player, InitializeEnemy enemyhit, int DmgDealt)
     {
         player.Attack_Enemy(true);
         player.transform.GetChild(0).GetComponent<Animator>().speed = CombatSpeed;
